@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class IronMan : MonoBehaviour
+{
+	void Start ()
+	{
+		
+	}
+
+	void Update ()
+	{
+		
+	}
+}

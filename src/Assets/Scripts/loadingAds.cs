@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class loadingAds : MonoBehaviour {
+	void Start () {
+	
+	}
+
+	void Update () {
+
+	}
+}

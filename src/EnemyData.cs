@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EnemyData : MonoBehaviour {
+
+	public float health;
+	public int reward;
+}
