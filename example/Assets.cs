@@ -7,7 +7,7 @@ public static partial class Scenes
 
 	static partial void RegisterLevelAssets();
 
-	static partial void RegisterTrafficAssets();
+	static partial void RegisterPowerAssets();
 
 	static partial void RegisterEventAssets();
 
@@ -35,7 +35,7 @@ public static partial class Scenes
 			EngineHost.Asset("UI/" + tip, new Sprite());
 		}
 		RegisterLevelAssets();
-		RegisterTrafficAssets();
+		RegisterPowerAssets();
 		RegisterEventAssets();
 		RegisterStreetAssets();
 	}

@@ -9,7 +9,7 @@ using UnityStandardAssets.Characters.ThirdPerson;
 public static partial class Scenes
 {
 	// The city's parts and the levels' prefabs, each kept in its own file.
-	static partial void BuildCityTraffic(Transform city);
+	static partial void BuildCityPowers(Transform city);
 
 	static partial void BuildCityEvents(Transform city);
 
@@ -61,7 +61,7 @@ public static partial class Scenes
 		EngineHost.Blank(spawner);
 
 		Transform city = Obj("City").transform;
-		BuildCityTraffic(city);
+		BuildCityPowers(city);
 		BuildCityEvents(city);
 		BuildCityStreets(city);
 	}
