@@ -25,7 +25,6 @@ public static partial class Scenes
 			EngineHost.Asset("LevelDetails/lvl" + level, () => LevelData(level));
 		}
 		EngineHost.Asset("prop/Medical", () => Pickup("Medical", 1));
-		EngineHost.Asset("prop/key", () => Obj("key", null, typeof(BoxCollider)));
 		foreach (string effect in new string[] { "zhongji", "zhongji1", "putong", "Huo", "Zhiliao", "Lei", "hudun" })
 		{
 			EngineHost.Asset("Effects/" + effect, () => Obj(effect));

@@ -1,5 +1,5 @@
 // The GamePlay scene: the HUD, the level spawner with the four heroes, the instructions, the camera rig,
-// the coin animation, the car lift and the special attack cover; the city's parts are added by the Build... hooks.
+// the coin animation, the car lift with a liftable car and the special attack cover; the city's parts are added by the Build... hooks.
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -55,9 +55,12 @@ public static partial class Scenes
 		GameObject panel = Ui("InstructionPanel", hud.transform);
 		instructions ins = Ui("Instructions", hud.transform).AddComponent<instructions>();
 		ins.text = Ui("Text", panel.transform, true, typeof(Text)).GetComponent<Text>();
+		ins.mainString = new string[0];
 		ins.gamescreen = hud.gameplayUI;
 		ins.controlFreakUI = hud.controlFreakUI;
 		spawner.ins = ins;
+		spawner.Liftables = Obj("Liftables");
+		LiftCar(spawner.Liftables.transform);
 		EngineHost.Blank(spawner);
 
 		Transform city = Obj("City").transform;
@@ -74,6 +77,8 @@ public static partial class Scenes
 		{
 			typeof(Hudscript).GetField(name).SetValue(hud, Ui(name, canvas, false));
 		}
+		hud.Lvel4Text = Ui("Lvel4Text", hud.Lvel4Image.transform, true, typeof(Text));
+		hud.Lvel4Text.transform.localPosition = new Vector3(500f, 300f, 0f);
 		hud.XuieBg = Ui("XuieBg", canvas, true, typeof(Image));
 		hud.PropPanelImage = Ui("PropPanelImage", hud.PropPanel.transform, true, typeof(Image));
 		hud.PropPanelText = Ui("PropPanelText", hud.PropPanel.transform, true, typeof(Text));
@@ -116,6 +121,25 @@ public static partial class Scenes
 		carLift.carTransform = Obj("CarHold", lift.transform, typeof(BoxCollider)).transform;
 		carLift.carTransform.GetComponent<BoxCollider>().enabled = false;
 		return hero;
+	}
+
+	// A car the hero can lift: its trigger box is what the hero's CarLift reaches and, once thrown, the enemy killer;
+	// child 1 is its solid box. It rests kinematic (the stand-in has no road to hold it) until it is thrown.
+	private static GameObject LiftCar(Transform parent)
+	{
+		GameObject car = Obj("LiftCar", parent, typeof(Rigidbody));
+		car.tag = "LiftCar";
+		car.transform.position = new Vector3(2f, 10.6f, 3f);
+		car.GetComponent<Rigidbody>().isKinematic = true;
+		Collider<BoxCollider>(car, true);
+		Obj("Body", car.transform, typeof(MeshRenderer));
+		Obj("Solid", car.transform, typeof(BoxCollider));
+		ThrowingCarModule module = car.AddComponent<ThrowingCarModule>();
+		module.enemyKiller = car;
+		module.Fire = Obj("Fire", car.transform);
+		module.Fire.SetActive(false);
+		EngineHost.Blank(module);
+		return car;
 	}
 
 	// A mission enemy or gangster: asleep (EnemyAI and agent off) until the instructions end.

@@ -23,6 +23,10 @@ public static partial class Scenes
 		menu.NewheroPanel = Ui("NewheroPanel", canvas, false);
 		menu.receiveTips = Ui("receiveTips", canvas, false);
 		menu.ReceiveNewhero = Ui("ReceiveNewhero", menu.NewheroPanel.transform, true, typeof(Button));
+		menu.Mission1 = Ui("Mission1", menu.LevelSelectionScreen.transform);
+		menu.Mission2 = Ui("Mission2", menu.LevelSelectionScreen.transform);
+		menu.Mission3 = Ui("Mission3", menu.LevelSelectionScreen.transform);
+		menu.Mission4 = Ui("Mission4", menu.LevelSelectionScreen.transform);
 		EngineHost.Blank(menu);
 
 		// The hero carousel: four heroes "1".."4", each with its shop buttons.

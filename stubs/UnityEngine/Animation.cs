@@ -25,11 +25,7 @@ namespace UnityEngine
 
 		public void SetTrigger(string name) => m_Parameters[name] = true;
 
-		public void ResetTrigger(string name) => m_Parameters[name] = false;
-
 		public bool GetBool(string name) => m_Parameters.TryGetValue(name, out object v) && v is bool b && b;
-
-		public float GetFloat(string name) => m_Parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
 
 		// The state the host's animation graph is in; it starts from the beginning.
 		public void Play(string stateName)

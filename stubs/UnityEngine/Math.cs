@@ -34,8 +34,7 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public static Vector3 zero => new Vector3(0f, 0f, 0f);
-		public static Vector3 one => new Vector3(1f, 1f, 1f);
+		internal static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
 		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
@@ -55,9 +54,9 @@ namespace UnityEngine
 
 		public static float Dot(Vector3 lhs, Vector3 rhs) => lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
 
-		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
-		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
 		{
@@ -67,15 +66,13 @@ namespace UnityEngine
 			{
 				return target;
 			}
-			return current + d / m * maxDistanceDelta;
+			return current + d * (maxDistanceDelta / m);
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => a * d;
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 lhs, Vector3 rhs) => (lhs - rhs).magnitude < 1E-05f;
 		public static bool operator !=(Vector3 lhs, Vector3 rhs) => !(lhs == rhs);
 
@@ -107,16 +104,14 @@ namespace UnityEngine
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, Vector3.forward);
 		}
 
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		internal static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
 			float h = angle * Mathf.Deg2Rad * 0.5f;
 			Vector3 n = axis.normalized * (float)Math.Sin(h);
 			return new Quaternion(n.x, n.y, n.z, (float)Math.Cos(h));
 		}
 
-		public Vector3 eulerAngles
+		internal Vector3 eulerAngles
 		{
 			get
 			{
@@ -142,7 +137,7 @@ namespace UnityEngine
 			return a >= 359.9995f ? 0f : a;
 		}
 
-		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
+		internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
 		public static Quaternion LookRotation(Vector3 forward)
 		{
@@ -194,15 +189,13 @@ namespace UnityEngine
 
 	public struct Mathf
 	{
-		public const float PI = 3.1415927f;
-
-		public const float Deg2Rad = 0.017453292f;
+		internal const float Deg2Rad = 0.017453292f;
 
 		public const float Rad2Deg = 57.29578f;
 
 		public static float Acos(float f) => (float)Math.Acos(f);
 
-		public static float Clamp01(float v) => v < 0f ? 0f : (v > 1f ? 1f : v);
+		internal static float Clamp01(float v) => v < 0f ? 0f : (v > 1f ? 1f : v);
 
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}
@@ -225,7 +218,6 @@ namespace UnityEngine
 		public static Color red => new Color(1f, 0f, 0f);
 		public static Color green => new Color(0f, 1f, 0f);
 		public static Color black => new Color(0f, 0f, 0f);
-		public static Color white => new Color(1f, 1f, 1f);
 	}
 
 	public static class Random
@@ -239,8 +231,6 @@ namespace UnityEngine
 		}
 
 		public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : s_Random.Next(minInclusive, maxExclusive);
-
-		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)s_Random.NextDouble() * (maxInclusive - minInclusive);
 	}
 
 	public struct Ray
@@ -259,7 +249,5 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 	}
 }

@@ -141,7 +141,7 @@ namespace UnityEngine
 				if (dist <= maxDistance && dist < best)
 				{
 					best = dist;
-					hitInfo = new RaycastHit { collider = c, distance = dist, point = ray.origin + ray.direction * dist };
+					hitInfo = new RaycastHit { collider = c };
 				}
 			}
 			return hitInfo.collider != null;

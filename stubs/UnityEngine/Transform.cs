@@ -84,12 +84,6 @@ namespace UnityEngine
 			set { m_LocalRotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
-		}
-
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
