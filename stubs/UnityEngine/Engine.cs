@@ -120,31 +120,32 @@ namespace UnityEngine
 			{
 				return;
 			}
-			bool now = !was;
-			foreach (GameObject d in Hierarchy(g))
+			Toggle(g, !was);
+		}
+
+		// OnEnable/OnDisable down the hierarchy, skipping the parts that stay inactive by themselves.
+		private static void Toggle(GameObject d, bool now)
+		{
+			foreach (MonoBehaviour m in Behaviours(d))
 			{
-				if (!d.m_ActiveSelf && d != g)
+				if (now)
 				{
-					continue;
+					Wake(m);
 				}
-				if (d != g && d.transform.parent != null && !d.transform.parent.gameObject.activeInHierarchy && now)
+				else
 				{
-					continue;
+					if (m.enabled && m.m_Awoken)
+					{
+						Call(m, "OnDisable");
+					}
+					s_Coroutines.RemoveAll((Coroutine co) => co.m_Owner == m);
 				}
-				foreach (MonoBehaviour m in Behaviours(d))
+			}
+			foreach (Transform c in d.transform.m_Children.ToArray())
+			{
+				if (c.gameObject.m_ActiveSelf)
 				{
-					if (now)
-					{
-						Wake(m);
-					}
-					else
-					{
-						if (m.enabled && m.m_Awoken)
-						{
-							Call(m, "OnDisable");
-						}
-						s_Coroutines.RemoveAll((Coroutine co) => co.m_Owner == m);
-					}
+					Toggle(c.gameObject, now);
 				}
 			}
 		}
