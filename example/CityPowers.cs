@@ -34,6 +34,7 @@ public static partial class Scenes
 		Collider<BoxCollider>(jump, true);
 		jump.AddComponent<Propwad>();
 		jump.transform.position = new Vector3(188.78f, 10.57f, -300f);
+		jump.SetActive(false);
 		GameObject wreck = Resources.Load<GameObject>("Powers/CarWreck");
 		for (int i = 0; i < ParkedCars; i++)
 		{

@@ -153,9 +153,9 @@ public static partial class Scenes
 		ai.enabled = awake;
 		ai.followThreshold = 30f;
 		ai.attackThreshold = 2f;
-		ai.L_Arm = Obj(leftArm, enemy.transform, typeof(BoxCollider));
-		ai.R_Arm = Obj("R_Arm", enemy.transform, typeof(BoxCollider));
-		ai.Leg = Obj("Leg", enemy.transform, typeof(BoxCollider));
+		ai.L_Arm = Limb(leftArm, enemy.transform);
+		ai.R_Arm = Limb("R_Arm", enemy.transform);
+		ai.Leg = Limb("Leg", enemy.transform);
 		ai.mouth = Obj("mouth", enemy.transform).transform;
 		EngineHost.Blank(ai);
 		HealthController health = enemy.AddComponent<HealthController>();
@@ -165,5 +165,14 @@ public static partial class Scenes
 		EngineHost.Blank(health);
 		EngineHost.Blank(enemy.GetComponent<bl_MiniMapItem>());
 		return enemy;
+	}
+
+	// An arm or the leg: its trigger is off until EnemyAI's attack event enables it; a contact then deals the blow.
+	private static GameObject Limb(string name, Transform enemy)
+	{
+		GameObject limb = Obj(name, enemy, typeof(EnemyAttackCollider));
+		Collider<BoxCollider>(limb, true).enabled = false;
+		limb.GetComponent<EnemyAttackCollider>().damage = 2f;
+		return limb;
 	}
 }

@@ -39,6 +39,8 @@ public static partial class Scenes
 			shop.PlayerIndex = i;
 			shop.price = HeroPrices[i];
 			shop.BuyBtn = Ui("BuyBtn", hero.transform, true, typeof(Button));
+			shop.BuyBtn.GetComponent<Button>().interactable = false;
+			shop.Select = Ui("Select", hero.transform, false);
 			shop.PlayerSelectionScreen = menu.PlayerSelectionScreen;
 			shop.MissionSelectionScreen = menu.MissionSelectionScreen;
 			shop.xuanze = menu.xuanze;

@@ -16,16 +16,17 @@ public static partial class Scenes
 		EngineHost.Asset("prop/key", () => Collider<BoxCollider>(Obj("key", null, typeof(CollisionSystem)), true).gameObject);
 	}
 
-	// Level 3, the escort: the ambulance (Checkpoint, tagged CarTaxi for the enemies that chase it) drives its three
-	// waypoints; three checkpoints each wake their part of the waves held in "Enemy" and "Enemy1" (the spawner adds
-	// the level's enemies and gangsters after these: CheckpointCollider wakes 6 and 12 in all); a fence blocks the road.
+	// Level 3, the escort: the ambulance (Checkpoint; its child "Chased", out of the fist's reach, is tagged CarTaxi for
+	// the enemies that chase it) drives its three waypoints; three checkpoints each wake their part of the waves held in
+	// "Enemy" and "Enemy1" (the spawner adds the level's enemies and gangsters after these: CheckpointCollider wakes 6
+	// and 12 in all); a fence blocks the road.
 	private static GameObject Level3()
 	{
 		Transform level = Obj("Level3").transform;
 		Transform enemy = LevelWave("Enemy", level, "Enemy", "L_Arm", 4);
 		Transform enemy1 = LevelWave("Enemy1", level, "Gangster", "L_Arm_weapon", 11);
 		GameObject ambulance = Obj("Ambulance", level, typeof(BoxCollider));
-		ambulance.tag = "CarTaxi";
+		Obj("Chased", ambulance.transform).tag = "CarTaxi";
 		ambulance.transform.localPosition = new Vector3(0f, 10.6f, -5f);
 		Checkpoint checkpoint = ambulance.AddComponent<Checkpoint>();
 		checkpoint.Ambulance = ambulance;

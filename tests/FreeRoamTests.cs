@@ -243,6 +243,8 @@ public class FreeRoamTests
 	public void Job25_WreckedCarsBringGangstersThenCrimeLevelsWithHelicoptersAndZombies()
 	{
 		Hudscript hud = Free();
+		Touch(hud, "Book");
+		EngineHost.Step();
 		Touch(hud, "Propwad");
 		Assert.Equal(30f, PlayerPrefs.GetFloat("JumpH"));
 		// The fist's first Start (KillEverything) clears the spawner's count: the gangsters come at cars 11, 21, 31.

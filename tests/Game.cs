@@ -77,4 +77,12 @@ public static class Game
 		EngineHost.Step();
 		hud.Player.SendMessage("AttackEndEvent", "end");
 	}
+
+	// A mission foe's left-arm attack as its animation plays it: the enable event, the arm meeting the target, the disable event.
+	public static void Blow(EnemyAI foe, Collider target)
+	{
+		foe.gameObject.SendMessage("L_Arm_collider_enable");
+		EngineHost.Contact(foe.L_Arm.GetComponent<Collider>(), target);
+		foe.gameObject.SendMessage("L_Arm_collider_disable");
+	}
 }

@@ -36,7 +36,15 @@ public class LevelTests
 		EngineHost.Run(2f);
 		Assert.Equal(z, ambulance.transform.position.z);
 		Assert.True(Vector3.Distance(enemies.GetChild(0).position, ambulance.transform.position) < 5f);
-		ambulance.transform.parent.Find("Fence").GetComponent<CheckpointFemceCollider>().HealthDeduct(5f);
+		// A punch landing beside the ambulance touches it too; five punches break the fence.
+		Game.Attack(hud, ambulance.GetComponent<Collider>());
+		Collider fence = ambulance.transform.parent.Find("Fence").GetComponent<Collider>();
+		for (int i = 0; i < 5; i++)
+		{
+			Assert.Equal(z, ambulance.transform.position.z);
+			Game.Attack(hud, fence);
+		}
+		Assert.Equal(300f, ambulance.power);
 		Reach(ambulance, "Checkpoint3");
 		Assert.True(Awake(enemies, 5) && Awake(gangsters, 11));
 		Assert.True(EngineHost.RunUntil(() => hud.levelCompleteScreen.activeSelf, 10f));
@@ -44,18 +52,29 @@ public class LevelTests
 		Assert.Equal(4, GameData.GetCurrentLevel());
 		Assert.True(hud.reward >= 50 + hud.levelReward);
 		Assert.False(hud.levelFailedScreen.activeSelf);
+		Assert.Empty(EngineHost.Errors);
 	}
 
+	// A woken chaser's arm hits the ambulance (2 a blow): at 100 it smokes, at 0 the level fails.
 	[Fact]
-	public void AmbulanceDestroyedFailsTheLevel()
+	public void AmbulanceDestroyedByTheChasersFailsTheLevel()
 	{
 		Hudscript hud = Game.Mission(3);
 		Checkpoint ambulance = Game.Find<Checkpoint>();
-		ambulance.HealthDeduct(200f);
+		Reach(ambulance, "Checkpoint1");
+		EnemyAI chaser = ambulance.transform.parent.Find("Enemy").GetChild(0).GetComponent<EnemyAI>();
+		Collider body = ambulance.GetComponent<Collider>();
+		for (int i = 0; i < 100; i++)
+		{
+			Game.Blow(chaser, body);
+		}
 		Assert.True(ambulance.ParticleEffect.activeSelf);
 		Assert.Equal(1f / 3f, ambulance.healthBar.GetComponent<Image>().fillAmount, 3);
 		Assert.False(hud.levelFailedScreen.activeSelf);
-		ambulance.HealthDeduct(100f);
+		for (int i = 0; i < 50; i++)
+		{
+			Game.Blow(chaser, body);
+		}
 		EngineHost.Run(0.2f);
 		Assert.True(hud.levelFailedScreen.activeSelf);
 		Assert.False(hud.gameplayUI.activeSelf);

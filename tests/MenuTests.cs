@@ -160,11 +160,18 @@ public class MenuTests
 		CharacterSelection hero2 = Game.Named("2").GetComponent<CharacterSelection>();
 		CharacterSelection hero3 = Game.Named("3").GetComponent<CharacterSelection>();
 		Assert.True(Game.Named("1").GetComponent<CharacterSelection>().Select.activeSelf);
+		// Tried on the frame each hero is shown: its shop is closed until its own Update opens it.
 		c.rightBtnPressed();
 		c.rightBtnPressed();
-		EngineHost.Run(0.04f);
+		EngineHost.Step();
+		Assert.True(hero3.gameObject.activeSelf);
 		Assert.False(hero3.BuyBtn.GetComponent<Button>().interactable);
-		Assert.True(hero3.Locked.activeSelf);
+		Assert.True(hero3.Locked.activeSelf && !hero3.Select.activeSelf);
+		c.rightBtnPressed();
+		EngineHost.Step();
+		CharacterSelection hero4 = Game.Named("4").GetComponent<CharacterSelection>();
+		Assert.True(hero4.gameObject.activeSelf && hero4.Locked.activeSelf && !hero4.Select.activeSelf);
+		c.leftBtnPressed();
 		c.leftBtnPressed();
 		EngineHost.Run(0.04f);
 		Assert.True(hero2.BuyBtn.GetComponent<Button>().interactable);

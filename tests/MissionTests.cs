@@ -112,7 +112,8 @@ public class MissionTests
 		Assert.Equal(left - 2f, hud.remTime);
 	}
 
-	// Next raises the level (not past 20) and reloads GamePlay, which applies the saved camera slider.
+	// Each button is pressed while the clock's second is about to run out; next raises the level (not past 20) and
+	// reloads GamePlay, which applies the saved camera slider.
 	[Theory]
 	[InlineData("Restart", 1, "LoadingScene", 1)]
 	[InlineData("Menu", 1, "MenuScene", 1)]
@@ -121,6 +122,9 @@ public class MissionTests
 	public void Job11_PauseButtonsLoadTheirScenes(string button, int level, string scene, int next)
 	{
 		Hudscript hud = Start(level);
+		float left = hud.remTime;
+		Assert.True(RunUntil(() => hud.remTime < left, 2f));
+		Run(0.98f);
 		hud.Paused();
 		hud.bar.value = 0.3f;
 		Step();
@@ -310,15 +314,26 @@ public class MissionTests
 		Assert.True(anim.GetBool("isIdle"));
 	}
 
+	// A foe's arm hurts the hero (2 a blow) only while its attack event has the arm's collider on.
 	[Fact]
-	public void Job14_HeroHealthBarFallsAndAtZeroTheMissionFails()
+	public void Job14_FoesBlowsLowerTheHeroHealthBarAndAtZeroTheMissionFails()
 	{
 		Hudscript hud = Start(1);
 		HealthController hero = Hero(hud);
-		hero.HealthDeduct(80f);
+		EnemyAI foe = Foes()[0].GetComponent<EnemyAI>();
+		Collider body = hud.Player.GetComponent<Collider>();
+		Contact(foe.L_Arm.GetComponent<Collider>(), body);
+		Assert.Equal(100f, hero.power);
+		for (int i = 0; i < 40; i++)
+		{
+			Game.Blow(foe, body);
+		}
 		Assert.Equal(0.2f, hud.PlayerHealthBar.fillAmount, 4);
 		Assert.True(hud.heartBeatSound.isPlaying);
-		hero.HealthDeduct(30f);
+		for (int i = 0; i < 10; i++)
+		{
+			Game.Blow(foe, body);
+		}
 		Assert.True(hero.isDead && hero.power == 0f && !hud.gameplayUI.activeSelf);
 		Run(0.2f);
 		Assert.True(hud.levelFailedScreen.activeSelf && Time.timeScale == 0f);

@@ -15,14 +15,16 @@ public class StreetTests
 	private static void Touch(Hudscript hud, string name) => EngineHost.Contact(Body(hud), Game.Named(name).GetComponent<Collider>());
 
 	[Fact]
-	public void Job30_TheBookStartsTheStoryWalkAndItsEndAdvancesTheGuide()
+	public void Job30_TheBookStartsTheStoryWalkThenGuideStepsFollowTheJumpAndTheKickAndItsPagesCycle()
 	{
 		Hudscript hud = Game.FreeRoam();
 		GameObject npc = Game.Named("JuqQngNPC");
+		Assert.False(Game.Named("Propwad").activeSelf);
 		Touch(hud, "18");
 		Touch(hud, "Book");
 		EngineHost.Run(1f);
 		Assert.Null(Game.Named("Book"));
+		Assert.True(Game.Named("Propwad").activeSelf);
 		Assert.Equal(npc.transform, AbstractTargetFollower.inis.m_Target);
 		Assert.False(hud.gameplayUI.activeSelf);
 		Assert.True(EngineHost.RunUntil(() => JuqQngNPC.JuqingEnd, 30f));
@@ -33,13 +35,7 @@ public class StreetTests
 		Assert.False(Game.Named("GuideStep1").activeSelf);
 		Assert.True(Game.Named("GuideStep2").activeSelf);
 		Assert.Null(Game.Named("18"));
-		Assert.Empty(EngineHost.Errors);
-	}
 
-	[Fact]
-	public void Job30_GuideStepsFollowTheJumpAndTheKickAndItsPagesCycle()
-	{
-		Hudscript hud = Game.FreeRoam();
 		Touch(hud, "19");
 		Touch(hud, "Propwad");
 		EngineHost.Step();
@@ -62,6 +58,7 @@ public class StreetTests
 		Assert.Equal(new[] { true, false, false, false }, hud.GuidePanelImage.Select((GameObject p) => p.activeSelf));
 		hud.OnGuideClose();
 		Assert.False(hud.GuidePanel.activeSelf);
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	[Fact]

@@ -114,8 +114,13 @@ namespace UnityEngine
 			s_PendingScene = name;
 		}
 
+		// A scene requested between frames (a button press) loads before the frame's scripts run.
 		public static void Step()
 		{
+			if (s_PendingScene != null)
+			{
+				Load(s_PendingScene);
+			}
 			Engine.Step(FrameTime);
 			s_Pressed.Clear();
 			if (s_PendingScene != null)
@@ -155,8 +160,13 @@ namespace UnityEngine
 
 		// What Unity's physics reports when two colliders meet: OnTriggerEnter/Stay/Exit (phase "Enter", "Stay", "Exit")
 		// on both objects, each told the other's collider; where neither is a trigger, OnCollision... with a Collision.
+		// Nothing where either collider is disabled or its object inactive.
 		public static void Contact(Collider a, Collider b, string phase = "Enter")
 		{
+			if (!Object.Alive(a) || !Object.Alive(b) || !a.enabled || !b.enabled || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
+			{
+				return;
+			}
 			bool trigger = a.isTrigger || b.isTrigger;
 			Tell(a, b, trigger, phase);
 			Tell(b, a, trigger, phase);
@@ -164,10 +174,6 @@ namespace UnityEngine
 
 		private static void Tell(Collider self, Collider other, bool trigger, string phase)
 		{
-			if (!Object.Alive(self) || !Object.Alive(other) || !self.gameObject.activeInHierarchy)
-			{
-				return;
-			}
 			object arg = trigger ? (object)other : new Collision(other);
 			string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
 			foreach (MonoBehaviour m in self.gameObject.m_Components.OfType<MonoBehaviour>().ToArray())

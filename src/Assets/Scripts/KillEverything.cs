@@ -364,6 +364,9 @@ public class KillEverything : MonoBehaviour
 				CarExplosion.Play ();
 			Destroy (other.gameObject);
 		}
+		if (other.GetComponent<CheckpointFemceCollider> () != null) {
+			other.GetComponent<CheckpointFemceCollider> ().HealthDeduct (1, string.Empty);
+		}
 				
 	}
 		
