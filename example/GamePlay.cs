@@ -170,9 +170,9 @@ public static partial class Scenes
 	// An arm or the leg: its trigger is off until EnemyAI's attack event enables it; a contact then deals the blow.
 	private static GameObject Limb(string name, Transform enemy)
 	{
-		GameObject limb = Obj(name, enemy, typeof(EnemyAttackCollider));
+		GameObject limb = Obj(name, enemy);
 		Collider<BoxCollider>(limb, true).enabled = false;
-		limb.GetComponent<EnemyAttackCollider>().damage = 2f;
+		limb.AddComponent<EnemyAttackCollider>().damage = 2f;
 		return limb;
 	}
 }

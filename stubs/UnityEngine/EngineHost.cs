@@ -174,6 +174,10 @@ namespace UnityEngine
 
 		private static void Tell(Collider self, Collider other, bool trigger, string phase)
 		{
+			if (!Object.Alive(self) || !Object.Alive(other) || !self.gameObject.activeInHierarchy)
+			{
+				return;
+			}
 			object arg = trigger ? (object)other : new Collision(other);
 			string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
 			foreach (MonoBehaviour m in self.gameObject.m_Components.OfType<MonoBehaviour>().ToArray())
