@@ -208,7 +208,7 @@ public static partial class Scenes
 			Obj("jiuhuche", car.transform);
 			Obj("chemen", car.transform);
 			Obj("ParticleEffect", car.transform).SetActive(false);
-			taxi.TaxiNpcPos = Obj("TaxiNpcPos", car.transform);
+			taxi.TaxiNpcPos = Obj("TaxiNpcPos", parent);
 		}
 		Transform back = Group("TaxiNpcollider", car.transform).transform;
 		Collider<BoxCollider>(back.gameObject, true);

@@ -239,6 +239,13 @@ public class StreetTests
 		Assert.False(car.activeSelf);
 		Assert.NotNull(Game.Named("Medical(Clone)"));
 		Assert.NotNull(Game.Named("CarWreck(Clone)"));
+		Assert.True(taxi.TaxiNpc.activeInHierarchy);
+		for (int i = 0; i < 4; i++)
+		{
+			Game.Attack(hud, taxi.TaxiNpc.GetComponent<Collider>());
+		}
+		Assert.False(taxi.TaxiNpc.activeSelf);
+		Assert.Same(taxi.NPCObj.transform, taxi.TaxiNpc.transform.parent);
 		Assert.True(EngineHost.RunUntil(() => car.activeSelf, 300f));
 		Assert.True(Time.time >= 300f);
 		Assert.Equal(5, taxi.Carhp);
