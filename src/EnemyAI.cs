@@ -57,7 +57,7 @@ public class EnemyAI : MonoBehaviour {
 				else{
 					//Else if the AI is close enough to attack the player...
 					if(EnemyType == 1){
-						if (Checkpoint.AmbulanceHP > 0) {
+						if (Checkpoint.AmbulanceHP > 0 && isAttacking) {
 							isAttacking = false;  // Make it so the AI doesn't attack until the next attack solicitation.
 							Invoke ("DisableisAttack", 1.0f); // Enable the AI to attack anain in 'AttackRepeatTime' seconds.
 							gameObject.transform.LookAt (Player.transform.position);
@@ -81,13 +81,14 @@ public class EnemyAI : MonoBehaviour {
 			}
 		}
 		if(IsVertigo){
-			if (IsVertigoObj == null) {
-				return;
+			if (IsVertigoObj != null) {
+				IsVertigoObj.SetActive (true);
 			}
-			IsVertigoObj.SetActive (true);
 			IsVertigoTime+=Time.deltaTime;
 			if (IsVertigoTime > 4) {
-				IsVertigoObj.SetActive (false);
+				if (IsVertigoObj != null) {
+					IsVertigoObj.SetActive (false);
+				}
 				IsVertigo = false;
 				IsVertigoTime = 0;
 			}

@@ -22,7 +22,7 @@ public class LayerBlankingDistance : MonoBehaviour
 		float[] distances = new float[32];
 		for (int i = 0; i < distances.Length; i++)
 		{
-			distances[i] = value * this.maxDistance;
+			distances[i] = Mathf.Max(value * this.maxDistance, 1f);
 		}
 		camera.layerCullDistances = distances;
 	}

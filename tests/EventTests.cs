@@ -56,8 +56,9 @@ public class EventTests
 
 		// the hero steps off: it throws bullets at him
 		TouchHouse(hud, "Exit");
-		EngineHost.Step();
+		EngineHost.Run(0.5f);
 		Assert.True(anim.GetBool("Touzhi"));
+		Assert.Single(anim.runtimeAnimatorController.animationClips[0].events);
 		top.anim.gameObject.SendMessage("StartEvent", "end");
 		EngineHost.Step();
 		EngineHost.Contact(Game.Find<HousesBullet>().GetComponent<Collider>(), Body(hud));
@@ -136,6 +137,12 @@ public class EventTests
 				waves.Add(Time.time);
 			}
 			big = foes.Any((Collider f) => f.transform.localScale.x == 2f) ? waves.Count : big;
+			// the last wave holds the field, though the field stood empty in the long gaps before it
+			if (big == 17 && foes.Length > 0)
+			{
+				EngineHost.Run(0.1f);
+				Assert.False(td.EnemyObj.activeSelf);
+			}
 			foreach (Collider foe in foes)
 			{
 				Game.Attack(hud, foe);
@@ -150,8 +157,19 @@ public class EventTests
 		EngineHost.Run(4f);
 		Assert.True(hud.Player.transform == Camera && Game.Named("zombie").GetComponent<EnemyAiNew>().enabled);
 
-		// a field bomber reaches the lead: the Defense hero drops, lands, and his blow clears the field
-		EngineHost.Contact(Game.Named("DefenseZone").GetComponent<Collider>(), Game.Named("zombie").GetComponent<Collider>());
+		// the field's bomber blows up at the lead: 10 off the lead, none off the hero, and it counts
+		EnemyAiNew bomber = Game.Named("zombie").GetComponent<EnemyAiNew>();
+		Assert.True(EngineHost.RunUntil(() => bomber.Collider.activeSelf, 20f));
+		float lead = td.power;
+		int felled = TowerDefense.TowerDefenseIndex;
+		EngineHost.Contact(bomber.Collider.GetComponent<Collider>(), td.GetComponent<Collider>(), "Stay");
+		EngineHost.Run(1f);
+		Assert.Equal(lead - 10f, td.power);
+		Assert.Equal(100f, hud.Player.GetComponent<HealthController>().power);
+		Assert.Equal(felled + 1, TowerDefense.TowerDefenseIndex);
+
+		// a field foe reaches the lead: the Defense hero drops, lands, and his blow clears the field
+		EngineHost.Contact(Game.Named("DefenseZone").GetComponent<Collider>(), Game.Named("TreeEnemy1").GetComponent<Collider>());
 		EngineHost.Step();
 		Assert.True(td.Defense.activeSelf && td.Porta3.transform == Camera && !hud.gameplayUI.activeSelf);
 		Assert.True(EngineHost.RunUntil(() => td.Defense.GetComponent<Animator>().GetBool("down"), 1.2f));
@@ -199,6 +217,22 @@ public class EventTests
 		EngineHost.Step();
 		Assert.Equal(left, td.power);
 		Assert.Equal(left == 0f, Game.Named("TowerDefenseLead") == null);
+	}
+
+	// A punch fells a wave tree past 0; a second blow in the same frame does not count it again.
+	[Fact]
+	public void TowerDefenseFoeFelledPastZeroCountsOnce()
+	{
+		Hudscript hud = Game.FreeRoam();
+		TouchTower(hud);
+		Collider tree = Game.Named("TreeEnemy(Clone)").GetComponent<Collider>();
+		Collider fist = hud.Player.GetComponent<Quantao>().Co.GetComponent<Collider>();
+		hud.OnPunchPress();
+		hud.Player.SendMessage("AttackStartEvent", "punch");
+		EngineHost.Contact(fist, tree);
+		EngineHost.Contact(fist, tree);
+		EngineHost.Step();
+		Assert.Equal(1, TowerDefense.TowerDefenseIndex);
 	}
 
 	[Fact]

@@ -50,7 +50,7 @@ public class LevelTests
 		Assert.True(EngineHost.RunUntil(() => hud.levelCompleteScreen.activeSelf, 10f));
 		Assert.False(ambulance);
 		Assert.Equal(4, GameData.GetCurrentLevel());
-		Assert.True(hud.reward >= 50 + hud.levelReward);
+		Assert.Equal(50 + hud.levelReward, hud.reward);
 		Assert.False(hud.levelFailedScreen.activeSelf);
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -128,10 +128,12 @@ public class LevelTests
 			Assert.False(icon || keys[i]);
 		}
 		GameObject cage = Game.Named("longzi");
+		int reward = hud.reward;
 		Touch(hud, cage);
 		Assert.True(cage.GetComponent<Animator>().enabled);
 		EngineHost.Run(3.1f);
 		Assert.True(hud.levelCompleteScreen.activeSelf);
+		Assert.Equal(reward + 50 + hud.levelReward, hud.reward);
 		Assert.Equal(5, GameData.GetCurrentLevel());
 		Assert.Equal(2, GameData.GetCurrentMission());
 		Assert.Empty(EngineHost.Errors);

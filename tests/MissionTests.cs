@@ -288,7 +288,7 @@ public class MissionTests
 		Assert.Equal(5, attacks);
 	}
 
-	// Ambulance chasers (EnemyAI type 1) hunt the CarTaxi and attack it only while Checkpoint.AmbulanceHP > 0.
+	// Ambulance chasers (EnemyAI type 1) hunt the CarTaxi and attack it once a second, only while Checkpoint.AmbulanceHP > 0.
 	[Fact]
 	public void Job13_AmbulanceChaserHuntsTheCarTaxiWhileItHasHealth()
 	{
@@ -306,11 +306,21 @@ public class MissionTests
 		Assert.InRange(Gap(ai, ambulance), 54f, 55f);
 		Assert.True(RunUntil(() => Gap(ai, ambulance) < 5f, 11f));
 		Animator anim = ai.GetComponent<Animator>();
-		Step();
-		Assert.False(anim.GetBool("isIdle") || anim.GetBool("isRunning"));
+		int Attacks()
+		{
+			int attacks = 0;
+			for (int i = 0; i < 255; i++)
+			{
+				bool ready = ai.isAttacking;
+				Step();
+				attacks += ready && !ai.isAttacking ? 1 : 0;
+			}
+			return attacks;
+		}
+		Assert.Equal(5, Attacks());
 		Assert.True(anim.GetBool("isAttacking") || anim.GetBool("leftPunch") || anim.GetBool("rightPunch"));
 		Checkpoint.AmbulanceHP = 0;
-		Step();
+		Assert.Equal(0, Attacks());
 		Assert.True(anim.GetBool("isIdle"));
 	}
 

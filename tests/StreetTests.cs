@@ -75,7 +75,7 @@ public class StreetTests
 	public void Job31_CoinsTheChestAndTheCoinShopPayCoins()
 	{
 		Hudscript hud = Game.FreeRoam();
-		foreach (string name in new[] { "Coin1", "Coin2", "baoxiang", "BuildingProp1" })
+		foreach (string name in new[] { "Coin1", "Coin2", "baoxiang", "baoxiang", "BuildingProp1" })
 		{
 			Touch(hud, name);
 		}
@@ -105,7 +105,7 @@ public class StreetTests
 		Assert.Null(Game.Named("Medical"));
 	}
 
-	// A random building prop draws 1..9 (seeded here): up to 3 pays 50, 4 heals 50, 5 and up calls the level-21 gangsters.
+	// A random building prop draws 1..10 (seeded here): up to 3 pays 50, 4 heals 50, 5 and up calls the level-21 gangsters.
 	[Theory]
 	[InlineData(1, 150, 40f, 0)]
 	[InlineData(5, 100, 90f, 0)]

@@ -127,6 +127,8 @@ namespace UnityEngine
 	public sealed class AnimationEvent
 	{
 		public string functionName { get; set; }
+
+		public string stringParameter { get; set; }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable

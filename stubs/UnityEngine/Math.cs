@@ -198,6 +198,8 @@ namespace UnityEngine
 		internal static float Clamp01(float v) => v < 0f ? 0f : (v > 1f ? 1f : v);
 
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+
+		public static float Max(float a, float b) => a > b ? a : b;
 	}
 
 	public struct Color

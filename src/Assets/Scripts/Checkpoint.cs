@@ -73,6 +73,7 @@ public class Checkpoint : MonoBehaviour
 					hud.reward += 50;
 					healthBar.SetActive (false);
 					StartCoroutine (Gap ());
+					enabled = false;
 
 				}
 		
@@ -83,7 +84,7 @@ public class Checkpoint : MonoBehaviour
 	public void HealthDeduct (float damage, string r = "")
 	{
 		//Don't process damage if the health is zero
-		if (power == 0)
+		if (power <= 0)
 			return;
 		//Subtract the damage amount from the toal health
 		power -= damage;

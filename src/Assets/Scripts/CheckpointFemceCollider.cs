@@ -47,7 +47,7 @@ public class CheckpointFemceCollider : MonoBehaviour
 	public void HealthDeduct (float damage, string r = "")
 	{
 		//Don't process damage if the health is zero
-		if (power == 0)
+		if (power <= 0)
 			return;
 		//Subtract the damage amount from the toal health
 		power -= damage;

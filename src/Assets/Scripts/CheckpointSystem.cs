@@ -38,6 +38,7 @@ public class CheckpointSystem : MonoBehaviour
 
 				StartCoroutine (Gap (1f));
 			}
+			enabled = false;
 		}
 	}
 

@@ -225,7 +225,7 @@ public	bool revive;
                     Constants.levelComplete = true;
                     StartCoroutine(PlayerGap());
                 }
-                else
+                else if (!isPlayer)
                 {
                     hud.reward = hud.reward + reward;
                     healthBar.SetActive(false);

@@ -29,6 +29,7 @@ public class Houses : MonoBehaviour
 	{
 	    Player = GameObject.FindGameObjectWithTag("Player");
         evt = new AnimationEvent();
+        evt.stringParameter = "end";
 	}
 	
 	// Update is called once per frame
@@ -44,9 +45,12 @@ public class Houses : MonoBehaviour
                 anim.SetBool("Fuhuo",false);
                 anim.SetBool("Idle", false);
                 anim.SetBool("Touzhi", true);
-                clip = anim.runtimeAnimatorController.animationClips[0];
-                evt.functionName = "StartEvent";
-                clip.AddEvent(evt);
+                if (clip == null)
+                {
+                    clip = anim.runtimeAnimatorController.animationClips[0];
+                    evt.functionName = "StartEvent";
+                    clip.AddEvent(evt);
+                }
             }
             else
             {

@@ -35,7 +35,7 @@ public class Houseshp : MonoBehaviour
 
     public void HealthDeduct(float damage, string r = "")
     {
-        if (power == 0)
+        if (power <= 0)
             return;
         power -= damage;
         Hudscript.inst.FistSound.Play();

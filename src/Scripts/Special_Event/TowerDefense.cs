@@ -135,6 +135,7 @@ public class TowerDefense : MonoBehaviour
                         RefreshTime += 10;
                     }
                     TimeIndex = 0;
+                    IsEnemyDeath = false;
                 }
             }
             else if (IsEnemyDeath)
@@ -200,12 +201,14 @@ public class TowerDefense : MonoBehaviour
     void TDzombie()
     {
         GameObject pre = Instantiate(Resources.Load<GameObject>("Enemy/zombie"));
+        pre.transform.parent = EnemyObjParet.transform;
         pre.transform.position = new Vector3(Portalpos.transform.position.x, 10.81f, Portalpos.transform.position.z);
         pre.GetComponent<EnemyAiNew>().EnemyType = 9;
     }
     void TDMissile()
     {
         GameObject pre = Instantiate(Resources.Load<GameObject>("Enemy/Missile"));
+        pre.transform.parent = EnemyObjParet.transform;
         pre.transform.position = new Vector3(Portalpos1.transform.position.x, 10.81f, Portalpos1.transform.position.z);
         pre.GetComponent<NpcDeformed>().TypeNpc = 2;
         pre.name = "NpcDeformed";
@@ -213,6 +216,7 @@ public class TowerDefense : MonoBehaviour
     void TDTree()
     {
         GameObject pre = Instantiate(Resources.Load<GameObject>("Enemy/TreeEnemy"));
+        pre.transform.parent = EnemyObjParet.transform;
         pre.transform.position = new Vector3(Portalpos2.transform.position.x, 10.81f, Portalpos2.transform.position.z);
         pre.GetComponent<EnemyAiNew>().EnemyType = 11;
         pre.GetComponent<bl_MiniMapItem>().enabled = false;
@@ -268,7 +272,7 @@ public class TowerDefense : MonoBehaviour
     float suiji;
     public void HealthDeduct(float damage, string r = "")
     {
-        if (power == 0)
+        if (power <= 0)
         {
             return;
         }

@@ -97,7 +97,7 @@ public class ThiefEnemy : MonoBehaviour
                             daoda = false;
                             index = (++index) % wayPoints.Count;
                             timeindex = 0;
-                            if (index == wayPoints.Count - 1)
+                            if (index == 0)
                             {
                                 Destroy(gameObject);
                             }

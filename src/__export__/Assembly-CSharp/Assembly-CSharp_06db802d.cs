@@ -20,6 +20,7 @@ public class PlayerTrigger : MonoBehaviour
 			if (other.GetComponent<CapsuleCollider>() == null)
 			{
 				other.name = "ccc";
+				return;
 			}
 			other.GetComponent<CapsuleCollider>().isTrigger = true;
 			this.objlist.Add(other.gameObject);

@@ -87,6 +87,7 @@ public class prop : MonoBehaviour
 	public void TreatmentProp(GameObject obj)
 	{
 		base.gameObject.GetComponent<MeshRenderer>().enabled = false;
+		base.gameObject.GetComponent<Collider>().enabled = false;
 		if (obj.GetComponent<HealthController>().power >= 90f)
 		{
 			obj.GetComponent<HealthController>().power = 100f;

@@ -52,7 +52,7 @@ public class Quantao : MonoBehaviour
 				this.m_Animator.speed = 1f;
 			}
 		}
-		if (Constants.selectedCharacter == 3)
+		else if (Constants.selectedCharacter == 3)
 		{
 			this.animatorInfo = this.m_Animator.GetCurrentAnimatorStateInfo(0);
 			if (this.animatorInfo.IsName("Grounded"))

@@ -80,6 +80,7 @@ public class EnemyAiNew : MonoBehaviour {
 			}
 		}
 		evt = new AnimationEvent();
+		evt.stringParameter = "end";
 		total_power = power;
 
 		if(EnemyType == 7)
@@ -153,9 +154,12 @@ public class EnemyAiNew : MonoBehaviour {
 							if(hit.transform != null)
 							{
 								anim.SetBool("attackbool",true);
-								clip = anim.runtimeAnimatorController.animationClips[0];
-								evt.functionName = "NewEvent";
-								clip.AddEvent(evt);
+								if(clip == null)
+								{
+									clip = anim.runtimeAnimatorController.animationClips[0];
+									evt.functionName = "NewEvent";
+									clip.AddEvent(evt);
+								}
 							}
 						}
 				}
@@ -257,9 +261,12 @@ public class EnemyAiNew : MonoBehaviour {
 						if(hit.transform != null)
 						{
 							anim.SetBool("attackbool",true);
-							clip = anim.runtimeAnimatorController.animationClips[0];
-							evt.functionName = "NewEvent";
-							clip.AddEvent(evt);
+							if(clip == null)
+							{
+								clip = anim.runtimeAnimatorController.animationClips[0];
+								evt.functionName = "NewEvent";
+								clip.AddEvent(evt);
+							}
 						}
 						
 					}else 
@@ -319,7 +326,7 @@ public class EnemyAiNew : MonoBehaviour {
 			}
 			else if(EnemyType == 7)
 			{   
-				if(power == 0)
+				if(power <= 0)
 				{
 					return;
 				}
@@ -425,9 +432,12 @@ public class EnemyAiNew : MonoBehaviour {
 			}else
 			{
 				anim.SetBool("attackbool",true);
-				clip = anim.runtimeAnimatorController.animationClips[0];
-				evt.functionName = "NewEvent";
-				clip.AddEvent(evt);
+				if(clip == null)
+				{
+					clip = anim.runtimeAnimatorController.animationClips[0];
+					evt.functionName = "NewEvent";
+					clip.AddEvent(evt);
+				}
 			}
 		}
 		else
@@ -557,7 +567,7 @@ public class EnemyAiNew : MonoBehaviour {
         Collider.SetActive(true);
         ExplosionEffect.SetActive(true);
         index1++;
-        if ((EnemyType != 9) && (index1 == 1) && !BlewBossDeath)
+        if ((EnemyType != 9) && (EnemyType != 10) && (index1 == 1) && !BlewBossDeath)
         {
             BlewBossIndex = (PlayerPrefs.GetInt("BlewBossDeath") + 1);
             PlayerPrefs.SetInt("BlewBossDeath", BlewBossIndex);
@@ -568,7 +578,7 @@ public class EnemyAiNew : MonoBehaviour {
             index++;
             if (index == 1)
             {
-                if (EnemyType == 9)
+                if (EnemyType == 9 || EnemyType == 10)
                 {
                     if (transform.localScale.x == 2)
                     {
@@ -590,7 +600,7 @@ public class EnemyAiNew : MonoBehaviour {
 	IEnumerator EnemyDestroy()
     {
         yield return new WaitForSeconds(3.0F);
-        if (EnemyType == 9)
+        if (EnemyType == 9 || EnemyType == 10)
         {
             TowerDefense.TowerDefenseIndex++;
             if (TowerDefense.TowerDefenseIndex == 54f)
@@ -605,7 +615,7 @@ public class EnemyAiNew : MonoBehaviour {
 	
 	public void HealthDeduct(float damage,string RecordingHealth = "")
 	{  
-		if(power == 0)
+		if(power <= 0)
 		{
 			return;
 		}

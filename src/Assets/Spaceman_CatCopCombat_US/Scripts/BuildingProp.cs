@@ -28,7 +28,7 @@ public class BuildingProp : MonoBehaviour {
 				parti1.SetActive(true);
 				Invoke("propClose",1);
 			}else{
-				int temp=Random.Range(1,10);
+				int temp=Random.Range(1,11);
 				Debug.Log(temp);
 				if(temp<=3){
 					CoinAnimation.Instance.GetPlay(0,10,false);
@@ -56,7 +56,7 @@ public class BuildingProp : MonoBehaviour {
 		}
 	}
 	void HpClose(){
-		hud.HPobj.SetActive(false);
+		Player.GetComponent<HealthController>().HPobj.SetActive(false);
 		Destroy(gameObject);
 	}
 	void propClose(){

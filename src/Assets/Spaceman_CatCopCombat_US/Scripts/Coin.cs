@@ -18,6 +18,7 @@ public class Coin : MonoBehaviour {
 		if(other.gameObject.tag=="Player"){
 			parti.GetComponent<ParticleSystem>().Play();
 			CoinAnimation.Instance.GetPlay(0,10,false);
+			CancelInvoke("des");
 			Invoke("des",0.6f);
 		}
 	}
@@ -28,6 +29,7 @@ public class Coin : MonoBehaviour {
 			parti.GetComponent<ParticleSystem>().Play();
 			(gameObject.GetComponent (typeof(BoxCollider)) as BoxCollider).isTrigger = true;
 			CoinAnimation.Instance.GetPlay(0,10,false);
+			CancelInvoke("des");
 			Invoke("des",0.6f);
 		}
 	}

@@ -19,7 +19,7 @@ public class baoxiang : MonoBehaviour {
 		}
 	}
 	void OnCollisionEnter(Collision other){
-		if(other.gameObject.tag=="Player") {
+		if(other.gameObject.tag=="Player" && !ani.GetBool("open")) {
 			ani.SetBool("open",true);
 			lin.SetActive(true);
 			Invoke ("jinbi", 2);
