@@ -28,6 +28,19 @@ public class MissionTests
 		return Hudscript.inst;
 	}
 
+	// The attacks a foe starts over 255 frames (about 5 s): each one clears isAttacking until its cooldown ends.
+	private static int Attacks(EnemyAI ai)
+	{
+		int attacks = 0;
+		for (int i = 0; i < 255; i++)
+		{
+			bool ready = ai.isAttacking;
+			Step();
+			attacks += ready && !ai.isAttacking ? 1 : 0;
+		}
+		return attacks;
+	}
+
 	private static void KillAll(Hudscript hud)
 	{
 		foreach (HealthController foe in Foes())
@@ -278,14 +291,7 @@ public class MissionTests
 		Assert.True(ai.IsVertigoObj.activeSelf && ai.isAttacking);
 		Run(0.1f);
 		Assert.False(ai.IsVertigo || ai.IsVertigoObj.activeSelf);
-		int attacks = 0;
-		for (int i = 0; i < 255; i++)
-		{
-			bool ready = ai.isAttacking;
-			Step();
-			attacks += ready && !ai.isAttacking ? 1 : 0;
-		}
-		Assert.Equal(5, attacks);
+		Assert.Equal(5, Attacks(ai));
 	}
 
 	// Ambulance chasers (EnemyAI type 1) hunt the CarTaxi and attack it once a second, only while Checkpoint.AmbulanceHP > 0.
@@ -306,21 +312,10 @@ public class MissionTests
 		Assert.InRange(Gap(ai, ambulance), 54f, 55f);
 		Assert.True(RunUntil(() => Gap(ai, ambulance) < 5f, 11f));
 		Animator anim = ai.GetComponent<Animator>();
-		int Attacks()
-		{
-			int attacks = 0;
-			for (int i = 0; i < 255; i++)
-			{
-				bool ready = ai.isAttacking;
-				Step();
-				attacks += ready && !ai.isAttacking ? 1 : 0;
-			}
-			return attacks;
-		}
-		Assert.Equal(5, Attacks());
+		Assert.Equal(5, Attacks(ai));
 		Assert.True(anim.GetBool("isAttacking") || anim.GetBool("leftPunch") || anim.GetBool("rightPunch"));
 		Checkpoint.AmbulanceHP = 0;
-		Assert.Equal(0, Attacks());
+		Assert.Equal(0, Attacks(ai));
 		Assert.True(anim.GetBool("isIdle"));
 	}
 
