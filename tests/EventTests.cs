@@ -29,7 +29,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void Job27_HouseBossWakesSwingsLeftAndRightThrowsAndExplodes()
+	public void HouseBossWakesSwingsLeftAndRightThrowsAndExplodes()
 	{
 		Hudscript hud = Game.FreeRoam();
 		HealthController hero = hud.Player.GetComponent<HealthController>();
@@ -105,7 +105,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void Job28_TowerDefenseWavesThenTheDefenseHeroClearsTheFieldAndAnIronManJoins()
+	public void TowerDefenseWavesThenTheDefenseHeroClearsTheFieldAndAnIronManJoins()
 	{
 		Hudscript hud = Game.FreeRoam();
 		TowerDefense td = TouchTower(hud);
@@ -252,7 +252,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void Job29_ThiefStealsTauntsDrillsAwayAndPays500WhenBeaten()
+	public void ThiefStealsTauntsDrillsAwayAndPays500WhenBeaten()
 	{
 		Hudscript hud = Game.FreeRoam();
 		GameData.SetRewardCoin(300);

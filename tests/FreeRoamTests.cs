@@ -61,7 +61,7 @@ public class FreeRoamTests
 	private static int Count(string name) => UnityEngine.Object.FindObjectsOfType<Transform>().Count((Transform t) => t.name == name);
 
 	[Fact]
-	public void Job21_FreeRoamPlacesTheHeroShowsTheFreeHudRestoresTheUltimateAndResetsElves()
+	public void FreeRoamPlacesTheHeroShowsTheFreeHudRestoresTheUltimateAndResetsElves()
 	{
 		Hudscript hud = Free(delegate
 		{
@@ -97,7 +97,7 @@ public class FreeRoamTests
 	}
 
 	[Fact]
-	public void Job22_SnacksOpenTheShopThatHealsSellsGlovesAndElvesAndCloses()
+	public void SnacksOpenTheShopThatHealsSellsGlovesAndElvesAndCloses()
 	{
 		Hudscript hud = Free();
 		Transform items = hud.QuantaoPanelContent.transform;
@@ -146,7 +146,7 @@ public class FreeRoamTests
 	}
 
 	[Fact]
-	public void Job23_GloveBreaksOnItsHundredFiftiethHitAndTheTreatmentGloveHeals()
+	public void GloveBreaksOnItsHundredFiftiethHitAndTheTreatmentGloveHeals()
 	{
 		Hudscript hud = Free();
 		Buy(hud, "QuantaoPutong", 100);
@@ -189,7 +189,7 @@ public class FreeRoamTests
 	}
 
 	[Fact]
-	public void Job24_ElvesHuntEnemiesHealTheHeroAndCarryTheirHpBars()
+	public void ElvesHuntEnemiesHealTheHeroAndCarryTheirHpBars()
 	{
 		Hudscript hud = Free();
 		HealthController enemy = Gangster(hud, 1000f);
@@ -220,7 +220,7 @@ public class FreeRoamTests
 	}
 
 	[Fact]
-	public void Job24_HelicopterFlamesBurnTheElfFirstUntilItExplodesAndItsFlagResets()
+	public void HelicopterFlamesBurnTheElfFirstUntilItExplodesAndItsFlagResets()
 	{
 		Hudscript hud = Free();
 		Buy(hud, "OnAttackElves", 200);
@@ -240,7 +240,7 @@ public class FreeRoamTests
 	}
 
 	[Fact]
-	public void Job25_WreckedCarsBringGangstersThenCrimeLevelsWithHelicoptersAndZombies()
+	public void WreckedCarsBringGangstersThenCrimeLevelsWithHelicoptersAndZombies()
 	{
 		Hudscript hud = Free();
 		Touch(hud, "Book");
@@ -287,7 +287,7 @@ public class FreeRoamTests
 	}
 
 	[Fact]
-	public void Job26_HelicopterFliesInBurnsTheHeroAndCrashesAfterThreeHits()
+	public void HelicopterFliesInBurnsTheHeroAndCrashesAfterThreeHits()
 	{
 		Hudscript hud = Free();
 		Collider hero = hud.Player.GetComponent<Collider>();

@@ -1,5 +1,5 @@
-// Mission levels 3-5 through the example's GamePlay scene and Level/N prefabs: the ambulance escort (job 16),
-// the keys and the cage (job 17) and the falling boss (job 18).
+// Mission levels 3-5 through the example's GamePlay scene and Level/N prefabs: the ambulance escort,
+// the keys and the cage, and the falling boss.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,7 +19,7 @@ public class LevelTests
 	private static bool Awake(Transform wave, int index) => wave.GetChild(index).gameObject.activeSelf && wave.GetChild(index).GetComponent<EnemyAI>().enabled;
 
 	[Fact]
-	public void Job16_AmbulanceWakesTheWavesWaitsAtTheFenceAndArrives()
+	public void AmbulanceWakesTheWavesWaitsAtTheFenceAndArrives()
 	{
 		Hudscript hud = Game.Mission(3);
 		GameData.SetCurrentLevel(3);
@@ -108,7 +108,7 @@ public class LevelTests
 	private static void Touch(Hudscript hud, GameObject g) => EngineHost.Contact(hud.Player.GetComponent<Collider>(), g.GetComponent<Collider>());
 
 	[Fact]
-	public void Job17_ThreeKeysCountedOnTheHudOpenTheCage()
+	public void ThreeKeysCountedOnTheHudOpenTheCage()
 	{
 		Hudscript hud = Game.Mission(4, 2);
 		Constants.selectedMission = 1;
@@ -175,7 +175,7 @@ public class LevelTests
 	private static bool Near(LevelBoss boss) => Hudscript.inst.gameplayUI.activeSelf && Vector3.Distance(boss.transform.position, Hudscript.inst.Player.transform.position) <= 2.5f;
 
 	[Fact]
-	public void Job18_BossFallsLandsChasesAttacksAndItsDeathCompletesTheMission()
+	public void BossFallsLandsChasesAttacksAndItsDeathCompletesTheMission()
 	{
 		LevelBoss boss = Boss();
 		Animator anim = boss.GetComponent<Animator>();

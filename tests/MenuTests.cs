@@ -19,7 +19,7 @@ public class MenuTests
 	private static bool Ads() => EngineHost.Console.Any((string l) => l.StartsWith("Ads: ChaPing interstitial request"));
 
 	[Fact]
-	public void Job01_BootSpinsThenLoadsMenu_LoadingSceneLoadsGamePlay()
+	public void BootSpinsThenLoadsMenu_LoadingSceneLoadsGamePlay()
 	{
 		Game.Launch(Scenes.Boot);
 		Transform spin = Game.Find<startLoading>().imagebg.transform;
@@ -40,7 +40,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job02_MainMenuPulsesShowsWalletPlaysExitsAndOpensAchievements()
+	public void MainMenuPulsesShowsWalletPlaysExitsAndOpensAchievements()
 	{
 		Menu menu = Open(() => GameData.SetRewardCoin(250));
 		Assert.True(menu.loadingPanel.activeSelf);
@@ -117,7 +117,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job03_CarouselStepsThroughFourHeroesWithRoars()
+	public void CarouselStepsThroughFourHeroesWithRoars()
 	{
 		Menu menu = Open();
 		menu.OnPlayBtnPressed();
@@ -151,7 +151,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job04_ShopBuysHeroTwoAndSelectsIt()
+	public void ShopBuysHeroTwoAndSelectsIt()
 	{
 		Menu menu = Open(() => GameData.SetRewardCoin(600));
 		menu.OnPlayBtnPressed();
@@ -240,7 +240,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job05_LaterDayReceivesHeroFourFree()
+	public void LaterDayReceivesHeroFourFree()
 	{
 		Menu menu = Open(delegate
 		{
@@ -262,7 +262,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job06_MissionModeAndFreeMode()
+	public void MissionModeAndFreeMode()
 	{
 		Menu menu = Open();
 		menu.OnPlayBtnPressed();
@@ -279,7 +279,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job07_MissionShowsLevelsUnlockedUpToCurrentAndLevelSelectLoads()
+	public void MissionShowsLevelsUnlockedUpToCurrentAndLevelSelectLoads()
 	{
 		Menu menu = Open(() => GameData.SetCurrentLevel(7));
 		menu.Renwu();
@@ -303,7 +303,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job08_AchievementPaysAndRaisesTierAndGloveGrantsDouble()
+	public void AchievementPaysAndRaisesTierAndGloveGrantsDouble()
 	{
 		Menu menu = Open(delegate
 		{

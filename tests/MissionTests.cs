@@ -51,7 +51,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job09_LevelDataPlacesHeroFoesTimerAndFinishThenFoesWake()
+	public void LevelDataPlacesHeroFoesTimerAndFinishThenFoesWake()
 	{
 		Hudscript hud = Start(2, 2, () => PlayerPrefs.SetInt("RoleTime", 30), 1f);
 		Assert.StartsWith("Level 2", Game.Find<instructions>().text.text);
@@ -75,7 +75,7 @@ public class MissionTests
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
-	public void Job10_TimeBarDrainsTicksUnder10AndAtZeroHurtsTheHero(int ultimate)
+	public void TimeBarDrainsTicksUnder10AndAtZeroHurtsTheHero(int ultimate)
 	{
 		Hudscript hud = Start(1, 0, () => PlayerPrefs.SetInt("Ultimate", ultimate));
 		float left = hud.remTime;
@@ -95,7 +95,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job10_ClockRunningOutAfterTheLevelIsWonHurtsNobody()
+	public void ClockRunningOutAfterTheLevelIsWonHurtsNobody()
 	{
 		Hudscript hud = Start(1);
 		KillAll(hud);
@@ -106,7 +106,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job11_PauseStopsTimeHidesUiSavesCameraSliderAndResumeRestores()
+	public void PauseStopsTimeHidesUiSavesCameraSliderAndResumeRestores()
 	{
 		Hudscript hud = Start(1);
 		float left = hud.remTime;
@@ -132,7 +132,7 @@ public class MissionTests
 	[InlineData("Menu", 1, "MenuScene", 1)]
 	[InlineData("Next", 1, "GamePlay", 2)]
 	[InlineData("Next", 20, "GamePlay", 20)]
-	public void Job11_PauseButtonsLoadTheirScenes(string button, int level, string scene, int next)
+	public void PauseButtonsLoadTheirScenes(string button, int level, string scene, int next)
 	{
 		Hudscript hud = Start(level);
 		float left = hud.remTime;
@@ -162,7 +162,7 @@ public class MissionTests
 	[InlineData(1, "Ordinary", 160)]
 	[InlineData(2, "UltimateIndex", 300)]
 	[InlineData(3, "3Ultimate", 300)]
-	public void Job12_PunchStunsAndDealsDamageByHeroAndGlove(int hero, string glove, float damage)
+	public void PunchStunsAndDealsDamageByHeroAndGlove(int hero, string glove, float damage)
 	{
 		Hudscript hud = Start(1, hero);
 		PlayerPrefs.SetInt(glove, 1);
@@ -174,7 +174,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job12_KickDeals20AndKnocksBackFor2Seconds()
+	public void KickDeals20AndKnocksBackFor2Seconds()
 	{
 		Hudscript hud = Start(1);
 		HealthController foe = Foes()[0];
@@ -196,7 +196,7 @@ public class MissionTests
 
 	// One attack per animation: a press during an attack is ignored, holding repeats; a blow within 1 s of the last is lost.
 	[Fact]
-	public void Job12_PressDuringAnAttackIsIgnoredHoldRepeatsAndBlowsCountOnceASecond()
+	public void PressDuringAnAttackIsIgnoredHoldRepeatsAndBlowsCountOnceASecond()
 	{
 		Hudscript hud = Start(1);
 		Animator anim = hud.Player.GetComponent<Animator>();
@@ -227,7 +227,7 @@ public class MissionTests
 
 	// The fist reaches each kind in the city: a seller (layer 14), a deformed NPC and a fighter (layer 16), a taxi, a car.
 	[Fact]
-	public void Job12_FistReachesSellersDeformedNpcsFightersTaxisAndCars()
+	public void FistReachesSellersDeformedNpcsFightersTaxisAndCars()
 	{
 		Hudscript hud = Game.FreeRoam(0);
 		NPC seller = Thing<NPC>("NPC_Selling1", 14);
@@ -263,7 +263,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job13_FoesChaseOnlyInsideFollowThreshold()
+	public void FoesChaseOnlyInsideFollowThreshold()
 	{
 		Hudscript hud = Start(1);
 		HealthController foe = Foes()[0];
@@ -279,7 +279,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job13_FoeInReachAttacksOnceASecondButNotWhileStunnedFor4Seconds()
+	public void FoeInReachAttacksOnceASecondButNotWhileStunnedFor4Seconds()
 	{
 		Hudscript hud = Start(1);
 		HealthController foe = Foes()[0];
@@ -296,7 +296,7 @@ public class MissionTests
 
 	// Ambulance chasers (EnemyAI type 1) hunt the CarTaxi and attack it once a second, only while Checkpoint.AmbulanceHP > 0.
 	[Fact]
-	public void Job13_AmbulanceChaserHuntsTheCarTaxiWhileItHasHealth()
+	public void AmbulanceChaserHuntsTheCarTaxiWhileItHasHealth()
 	{
 		Start(1);
 		while (GameObject.FindGameObjectWithTag("CarTaxi") is GameObject other)
@@ -321,7 +321,7 @@ public class MissionTests
 
 	// A foe's arm hurts the hero (2 a blow) only while its attack event has the arm's collider on.
 	[Fact]
-	public void Job14_FoesBlowsLowerTheHeroHealthBarAndAtZeroTheMissionFails()
+	public void FoesBlowsLowerTheHeroHealthBarAndAtZeroTheMissionFails()
 	{
 		Hudscript hud = Start(1);
 		HealthController hero = Hero(hud);
@@ -345,7 +345,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void Job14_FreeModeDeathPanelStopsTimeVideoGivesNothingOnDeathEnds()
+	public void FreeModeDeathPanelStopsTimeVideoGivesNothingOnDeathEnds()
 	{
 		Hudscript hud = Game.FreeRoam(0);
 		HealthController hero = Hero(hud);
@@ -364,7 +364,7 @@ public class MissionTests
 
 	// Armor bought in the shop halves each hit and breaks on the 150th; then hits count in full.
 	[Fact]
-	public void Job14_ArmorHalvesDamageAndWearsOutAt150Hits()
+	public void ArmorHalvesDamageAndWearsOutAt150Hits()
 	{
 		Hudscript hud = Game.FreeRoam(0);
 		GameData.SetRewardCoin(600);
@@ -386,7 +386,7 @@ public class MissionTests
 
 	// A fallen foe hit again counts nothing.
 	[Fact]
-	public void Job15_LevelOneIsWonByPunchingEveryEnemy()
+	public void LevelOneIsWonByPunchingEveryEnemy()
 	{
 		Hudscript hud = Start(1);
 		Collider first = Foes()[0].GetComponent<Collider>();
@@ -412,7 +412,7 @@ public class MissionTests
 	[InlineData(9, 9, 10, 3)]
 	[InlineData(8, 8, 9, 2)]
 	[InlineData(1, 3, 3, 2)]
-	public void Job15_WinUnlocksTheNextLevelAndEvery5thTheNextMission(int level, int current, int unlocked, int mission)
+	public void WinUnlocksTheNextLevelAndEvery5thTheNextMission(int level, int current, int unlocked, int mission)
 	{
 		Hudscript hud = Start(level, 0, delegate
 		{
@@ -429,7 +429,7 @@ public class MissionTests
 
 	// One fallen foe in ten leaves a medical kit (Random.Range(0, 10) == 4); level 4's gangsters drop a key.
 	[Fact]
-	public void Job15_FallenFoesDropMedicalKitsAndOnLevel4Keys()
+	public void FallenFoesDropMedicalKitsAndOnLevel4Keys()
 	{
 		Start(1);
 		for (int i = 0; i < 40; i++)
@@ -452,7 +452,7 @@ public class MissionTests
 
 	// Only a LiftCar shows the lift button, and not while one is lifted.
 	[Fact]
-	public void Job19_LiftACarInReachThenThrowItAtAFoe()
+	public void LiftACarInReachThenThrowItAtAFoe()
 	{
 		Hudscript hud = Start(1);
 		CarLift lift = hud.Player.transform.Find("CarLift").GetComponent<CarLift>();
@@ -491,7 +491,7 @@ public class MissionTests
 	[InlineData(1, 4f)]
 	[InlineData(2, 8f)]
 	[InlineData(3, 4f)]
-	public void Job20_SpecialAttackCoverDrainsOverTheHerosCooldown(int hero, float seconds)
+	public void SpecialAttackCoverDrainsOverTheHerosCooldown(int hero, float seconds)
 	{
 		Hudscript hud = Start(1, hero);
 		Image cover = Game.Find<SpecialAttackLoading>().loadingCover;

@@ -1,4 +1,4 @@
-// The free-roam city's streets (jobs 30-34): the story and the guide, pickups, traffic and taxis, street sellers
+// The free-roam city's streets: the story and the guide, pickups, traffic and taxis, street sellers
 // with their iron men, and the small helpers.
 using System.Linq;
 using UnityEngine;
@@ -15,7 +15,7 @@ public class StreetTests
 	private static void Touch(Hudscript hud, string name) => EngineHost.Contact(Body(hud), Game.Named(name).GetComponent<Collider>());
 
 	[Fact]
-	public void Job30_TheBookStartsTheStoryWalkThenGuideStepsFollowTheJumpAndTheKickAndItsPagesCycle()
+	public void TheBookStartsTheStoryWalkThenGuideStepsFollowTheJumpAndTheKickAndItsPagesCycle()
 	{
 		Hudscript hud = Game.FreeRoam();
 		GameObject npc = Game.Named("JuqQngNPC");
@@ -72,7 +72,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job31_CoinsTheChestAndTheCoinShopPayCoins()
+	public void CoinsTheChestAndTheCoinShopPayCoins()
 	{
 		Hudscript hud = Game.FreeRoam();
 		foreach (string name in new[] { "Coin1", "Coin2", "baoxiang", "baoxiang", "BuildingProp1" })
@@ -92,7 +92,7 @@ public class StreetTests
 	[Theory]
 	[InlineData(50f, 60f)]
 	[InlineData(95f, 100f)]
-	public void Job31_TheMedicalKitHealsTenUpToFull(float power, float healed)
+	public void TheMedicalKitHealsTenUpToFull(float power, float healed)
 	{
 		Hudscript hud = Game.FreeRoam();
 		HealthController health = hud.Player.GetComponent<HealthController>();
@@ -124,7 +124,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job31_ParkourStagesGiveRewardsAndATipOnceTheirEnemiesAreBeaten()
+	public void ParkourStagesGiveRewardsAndATipOnceTheirEnemiesAreBeaten()
 	{
 		Hudscript hud = Game.FreeRoam();
 		Touch(hud, "scene4");
@@ -150,7 +150,7 @@ public class StreetTests
 	[Theory]
 	[InlineData(5, true)]
 	[InlineData(4, false)]
-	public void Job31_FiveCollectedGiveTheUltimate(int collected, bool ok)
+	public void FiveCollectedGiveTheUltimate(int collected, bool ok)
 	{
 		Hudscript hud = Game.FreeRoam();
 		hud.PropPanel.SetActive(true);
@@ -169,7 +169,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job32_CarsDriveAndAHitTaxiLetsItsDriversOutToFightThenReturn()
+	public void CarsDriveAndAHitTaxiLetsItsDriversOutToFightThenReturn()
 	{
 		Hudscript hud = Game.FreeRoam();
 		GameObject car = Game.Named("Car1");
@@ -220,7 +220,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job32_TheBurningTaxiExplodesDropsAMedicalKitAndComesBack()
+	public void TheBurningTaxiExplodesDropsAMedicalKitAndComesBack()
 	{
 		Hudscript hud = Game.FreeRoam();
 		GameObject car = Game.Named("Ambulance");
@@ -253,7 +253,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job32_ZonesSwitchTheActiveCarsAndPeople()
+	public void ZonesSwitchTheActiveCarsAndPeople()
 	{
 		Hudscript hud = Game.FreeRoam();
 		Assert.True(hud.Scene2Car.activeSelf && hud.Scene2NPC.activeSelf && !hud.Scene3Car.activeSelf);
@@ -269,7 +269,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job33_HittingAnIronManSellerSendsItsPairAtTheHeroAndBeatingItMakesThemJoin()
+	public void HittingAnIronManSellerSendsItsPairAtTheHeroAndBeatingItMakesThemJoin()
 	{
 		Hudscript hud = Game.FreeRoam();
 		GameObject seller = Game.Named("NPC_Selling4");
@@ -307,7 +307,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job34_PlayerTriggerLetsTheHeroPassNpcsForASecond()
+	public void PlayerTriggerLetsTheHeroPassNpcsForASecond()
 	{
 		Hudscript hud = Game.FreeRoam();
 		GameObject walker = Game.Named("Walker1");
@@ -321,7 +321,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job34_LookAtCameraWatchesTheHeroAndZoomsInAfterThreeSeconds()
+	public void LookAtCameraWatchesTheHeroAndZoomsInAfterThreeSeconds()
 	{
 		Hudscript hud = Game.FreeRoam();
 		Camera cam = Game.Find<LookAtCamera>().GetComponent<Camera>();
@@ -343,7 +343,7 @@ public class StreetTests
 	[InlineData(2, false, "Idle", 1f)]
 	[InlineData(2, true, "Grounded", 1f)]
 	[InlineData(3, false, "Idle", 3f)]
-	public void Job34_QuantaoSetsTheAttackSpeedByHeroAndGlove(int hero, bool thunder, string state, float speed)
+	public void QuantaoSetsTheAttackSpeedByHeroAndGlove(int hero, bool thunder, string state, float speed)
 	{
 		Hudscript hud = Game.FreeRoam(hero);
 		if (thunder)
@@ -356,7 +356,7 @@ public class StreetTests
 	}
 
 	[Fact]
-	public void Job34_TdHelperClearsTheReloadFlagAndGameDataKeepsItsBounds()
+	public void TdHelperClearsTheReloadFlagAndGameDataKeepsItsBounds()
 	{
 		Game.Launch("GamePlay", delegate
 		{
