@@ -372,12 +372,11 @@ public class Hudscript : MonoBehaviour
 
 	public void Buildingbar()
 	{
-		float num = AttackIdenx;
-		float num2 = num / (float)BuildingIdenx;
-		BuildingBar.fillAmount = 1f - num2;
+		float attacks = AttackIdenx;
+		BuildingBar.fillAmount = 1f - attacks / BuildingIdenx;
 		if (BuildingBar.fillAmount == 1f)
 		{
-			((Component)BuildingBarBG).gameObject.SetActive(value: false);
+			BuildingBarBG.gameObject.SetActive(value: false);
 		}
 	}
 
@@ -405,8 +404,7 @@ public class Hudscript : MonoBehaviour
 			{
 				if (PlayerPrefs.GetFloat("JumpH") == 30f)
 				{
-					int num = UnityEngine.Random.Range(1, 3);
-					Helicopter(num);
+					Helicopter(UnityEngine.Random.Range(1, 3));
 				}
 				KillEverything.diduizhi_1 = 0f;
 			}
@@ -416,23 +414,23 @@ public class Hudscript : MonoBehaviour
 			TipsPanel(bo: true, "UI/", "Z3", 2);
 			if (diduizhi_ >= 10f)
 			{
-				int num2 = UnityEngine.Random.Range(1, 3);
-				BlastEnemy(num2);
+				int spawnCount = UnityEngine.Random.Range(1, 3);
+				BlastEnemy(spawnCount);
 				if (PlayerPrefs.GetFloat("JumpH") == 30f)
 				{
-					Helicopter(num2);
+					Helicopter(spawnCount);
 				}
 				KillEverything.diduizhi_1 = 0f;
 			}
 		}
 		else if (PlayerPrefs.GetInt("GuiltValueLvl") > 3 && diduizhi_ >= 10f)
 		{
-			int j = UnityEngine.Random.Range(2, 4);
-			int num3 = UnityEngine.Random.Range(1, 2);
-			BlastEnemy(j);
+			int enemyCount = UnityEngine.Random.Range(2, 4);
+			int helicopterCount = UnityEngine.Random.Range(1, 2);
+			BlastEnemy(enemyCount);
 			if (PlayerPrefs.GetFloat("JumpH") == 30f)
 			{
-				Helicopter(num3);
+				Helicopter(helicopterCount);
 			}
 			KillEverything.diduizhi_1 = 0f;
 		}
@@ -470,8 +468,7 @@ public class Hudscript : MonoBehaviour
 		if (!hud1.IsAnimEnd)
 		{
 			hud1.IsAnimEnd = true;
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 0)
+			if (UnityEngine.Random.Range(0, 2) == 0)
 			{
 				anim.SetTrigger("punchL");
 			}
@@ -495,8 +492,7 @@ public class Hudscript : MonoBehaviour
 		}
 		if (!hud1.IsAnimEnd)
 		{
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 0)
+			if (UnityEngine.Random.Range(0, 2) == 0)
 			{
 				anim.SetTrigger("kickL");
 			}
@@ -519,7 +515,7 @@ public class Hudscript : MonoBehaviour
 		anim.SetBool("isLifting", value: true);
 		LiftBtn.SetActive(value: false);
 		carIsLifted = true;
-		((Collider)carLift.carToBeLifted.GetComponent<BoxCollider>()).enabled = false;
+		carLift.carToBeLifted.GetComponent<BoxCollider>().enabled = false;
 		StartCoroutine(LiftingWait());
 		kickBtn.SetActive(value: false);
 		punchBtn.SetActive(value: false);
@@ -528,7 +524,7 @@ public class Hudscript : MonoBehaviour
 	private IEnumerator LiftingWait()
 	{
 		yield return new WaitForSeconds(1f);
-		((Collider)((Component)carLift.carToBeLifted.transform.GetChild(1)).GetComponent<BoxCollider>()).enabled = false;
+		carLift.carToBeLifted.transform.GetChild(1).GetComponent<BoxCollider>().enabled = false;
 		carLift.carToBeLifted.GetComponent<Rigidbody>().isKinematic = true;
 		carLift.carToBeLifted.transform.SetParent(carLift.liftCarParent.transform);
 		carLift.carToBeLifted.transform.position = carLift.carTransform.position;
@@ -549,16 +545,16 @@ public class Hudscript : MonoBehaviour
 	private IEnumerator carThrowWait()
 	{
 		yield return new WaitForSeconds(0.3f);
-		((Collider)((Component)carLift.carToBeLifted.transform.GetChild(1)).GetComponent<BoxCollider>()).enabled = true;
+		carLift.carToBeLifted.transform.GetChild(1).GetComponent<BoxCollider>().enabled = true;
 		carLift.carToBeLifted.GetComponent<Rigidbody>().isKinematic = false;
 		carLift.carToBeLifted.transform.parent = null;
-		((Collider)((Component)carLift.carTransform).GetComponent<BoxCollider>()).enabled = true;
+		carLift.carTransform.GetComponent<BoxCollider>().enabled = true;
 		carLift.carToBeLifted.GetComponent<ThrowingCarModule>().thisCarIsThrown = true;
 		carIsLifted = false;
 		yield return new WaitForSeconds(0.3f);
-		((Collider)((Component)carLift.carTransform).GetComponent<BoxCollider>()).enabled = false;
+		carLift.carTransform.GetComponent<BoxCollider>().enabled = false;
 		yield return new WaitForSeconds(1.5f);
-		((Collider)carLift.carToBeLifted.GetComponent<ThrowingCarModule>().enemyKiller.GetComponent<BoxCollider>()).enabled = false;
+		carLift.carToBeLifted.GetComponent<ThrowingCarModule>().enemyKiller.GetComponent<BoxCollider>().enabled = false;
 	}
 
 	public void LevelComplete()
@@ -772,8 +768,7 @@ public class Hudscript : MonoBehaviour
 	public void TipsPanel(bool bo, string imgLujing, string imgName, int ID, string text = "")
 	{
 		id = ID;
-		string path = imgLujing + imgName;
-		Tab3Img = Resources.Load(path, typeof(Sprite)) as Sprite;
+		Tab3Img = Resources.Load(imgLujing + imgName, typeof(Sprite)) as Sprite;
 		if (ID == 1)
 		{
 			if (bo)
@@ -887,9 +882,9 @@ public class Hudscript : MonoBehaviour
 	{
 		for (int i = 0; i < j; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Helicopter/Helicopter"));
-			gameObject.transform.position = new Vector3(45.97f, 78.45f, -348.4f);
-			gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+			GameObject helicopter = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Helicopter/Helicopter"));
+			helicopter.transform.position = new Vector3(45.97f, 78.45f, -348.4f);
+			helicopter.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}
 	}
 
@@ -897,32 +892,32 @@ public class Hudscript : MonoBehaviour
 	{
 		for (int i = 0; i < j; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Enemy/zombie"));
-			gameObject.transform.position = new Vector3(Player.transform.position.x + 50f, Player.transform.position.y, Player.transform.position.z);
-			gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+			GameObject zombie = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Enemy/zombie"));
+			zombie.transform.position = new Vector3(Player.transform.position.x + 50f, Player.transform.position.y, Player.transform.position.z);
+			zombie.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}
 	}
 
 	private void BlastBoosEnemy()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Enemy/zombie"));
+		GameObject boss = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Enemy/zombie"));
 		switch (SceneIndex)
 		{
 		case 1:
-			gameObject.transform.position = new Vector3(159.1f, 10.9f, -291.1f);
+			boss.transform.position = new Vector3(159.1f, 10.9f, -291.1f);
 			break;
 		case 2:
-			gameObject.transform.position = new Vector3(159.1f, 10.9f, -876.1f);
+			boss.transform.position = new Vector3(159.1f, 10.9f, -876.1f);
 			break;
 		case 3:
-			gameObject.transform.position = new Vector3(159.1f, 10.9f, 282.1f);
+			boss.transform.position = new Vector3(159.1f, 10.9f, 282.1f);
 			break;
 		}
-		gameObject.transform.localScale = new Vector3(10f, 10f, 10f);
-		gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-		((Collider)gameObject.GetComponent<CapsuleCollider>()).enabled = true;
-		((Collider)gameObject.GetComponent<BoxCollider>()).enabled = false;
-		gameObject.GetComponent<EnemyAiNew>().EnemyType = 8;
+		boss.transform.localScale = new Vector3(10f, 10f, 10f);
+		boss.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+		boss.GetComponent<CapsuleCollider>().enabled = true;
+		boss.GetComponent<BoxCollider>().enabled = false;
+		boss.GetComponent<EnemyAiNew>().EnemyType = 8;
 		PlayerPrefs.SetInt("LoadBlewBossDeath", 1);
 		PlayerPrefs.SetInt("BlewBossDeath", 0);
 	}
@@ -1450,14 +1445,14 @@ public class Hudscript : MonoBehaviour
 
 	public void ReduceCoin(string str)
 	{
-		((Component)CoinText).gameObject.SetActive(value: true);
+		CoinText.gameObject.SetActive(value: true);
 		CoinText.text = str;
 		Invoke("ReduceCoinTime", 1f);
 	}
 
 	private void ReduceCoinTime()
 	{
-		((Component)CoinText).gameObject.SetActive(value: false);
+		CoinText.gameObject.SetActive(value: false);
 	}
 
 	public void OnDeath()
@@ -1493,8 +1488,7 @@ public class Hudscript : MonoBehaviour
 		if (IsStartBxing && !hud1.IsAnimEnd)
 		{
 			hud1.IsAnimEnd = true;
-			int num = UnityEngine.Random.Range(0, 2);
-			if (num == 0)
+			if (UnityEngine.Random.Range(0, 2) == 0)
 			{
 				anim.SetTrigger("punchL");
 			}
@@ -1520,8 +1514,7 @@ public class Hudscript : MonoBehaviour
 			}
 			if (!hud1.IsAnimEnd)
 			{
-				int num = UnityEngine.Random.Range(0, 2);
-				if (num == 0)
+				if (UnityEngine.Random.Range(0, 2) == 0)
 				{
 					anim.SetTrigger("kickL");
 				}
@@ -1581,10 +1574,10 @@ public class Hudscript : MonoBehaviour
 		TowerDefense.insta.IsFlyAway = true;
 		DialogBoxPanel.SetActive(value: false);
 		quantaoID = 999;
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Elves/IronMan"));
-		gameObject.GetComponent<Elves>().ElvesType = 3;
-		gameObject.transform.position = ((Component)this).gameObject.transform.position;
-		ElvesList.Add(gameObject);
+		GameObject ironMan = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Elves/IronMan"));
+		ironMan.GetComponent<Elves>().ElvesType = 3;
+		ironMan.transform.position = base.gameObject.transform.position;
+		ElvesList.Add(ironMan);
 		PlayerPrefs.SetInt("IronManElves", 1);
 	}
 
