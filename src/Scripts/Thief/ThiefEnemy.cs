@@ -25,7 +25,7 @@ public class ThiefEnemy : MonoBehaviour
     float timeindex;
     float TimeThief;
     float TimeSteal;
-    int num;
+    int rewardCoin;
     void Update()
     {
         if (Istrigger)
@@ -65,8 +65,8 @@ public class ThiefEnemy : MonoBehaviour
                     GoleEffe.gameObject.SetActive(true);
                     GoleEffe.Play();
                     Istrigger = false;
-                    num = GameData.GetRewardCoin() + 500;
-                    GameData.SetRewardCoin(num);
+                    rewardCoin = GameData.GetRewardCoin() + 500;
+                    GameData.SetRewardCoin(rewardCoin);
                     CoinAnimation.Instance.GetPlay(0,10);
                 }
                 TimeThief += Time.deltaTime;

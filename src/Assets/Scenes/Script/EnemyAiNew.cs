@@ -56,7 +56,7 @@ public class EnemyAiNew : MonoBehaviour {
 	private int index2 = 0;
 	private int BlewBossIndex;
 	private bool BlewBossDeath;
-	private int num;
+	private int rewardCoin;
 	
 	private AnimationClip[] clips;
 	private AnimationClip clip;
@@ -368,8 +368,7 @@ public class EnemyAiNew : MonoBehaviour {
 						{                         
 							anim.SetBool("Run",false);
 							anim.SetBool("Chong",false);
-							int num = Random.Range(0,2);
-							if(num == 0)
+							if(Random.Range(0,2) == 0)
 							{
 								anim.SetBool("LAttack",true);
 							}
@@ -740,8 +739,8 @@ public class EnemyAiNew : MonoBehaviour {
 						if(!gameObject.GetComponent<TaxiNpc>().CarObj.TaxiNpc.gameObject.activeSelf && !gameObject.GetComponent<TaxiNpc>().CarObj.TaxiNpc1.gameObject.activeSelf)
 						{
 							Refresh(gameObject.GetComponent<TaxiNpc>().Cheanim.gameObject);
-							num = GameData.GetRewardCoin() + 200;
-							GameData.SetRewardCoin(num);
+							rewardCoin = GameData.GetRewardCoin() + 200;
+							GameData.SetRewardCoin(rewardCoin);
 							CoinAnimation.Instance.GetPlay(0,10,false, null);
 						}
 					}
@@ -823,7 +822,7 @@ public class EnemyAiNew : MonoBehaviour {
 	
 	void Refresh(GameObject obj)
 	{
-		GameObject target = (GameObject)Instantiate(obj.GetComponent<NavMeshMovementTraffic>().DestructionPrefab, obj.transform.position, obj.transform.rotation);
+		GameObject target = Instantiate(obj.GetComponent<NavMeshMovementTraffic>().DestructionPrefab, obj.transform.position, obj.transform.rotation);
 		obj.SetActive(false);
 	}
 	

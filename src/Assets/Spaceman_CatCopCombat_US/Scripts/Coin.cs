@@ -4,7 +4,7 @@ public class Coin : MonoBehaviour {
 	public GameObject parti;
 	//0金币1现金
 	public int CoinType;
-	private int num;
+	private int rewardCoin;
 	// Use this for initialization
 	void Start () {
 		
@@ -35,11 +35,11 @@ public class Coin : MonoBehaviour {
 	}
 	public void des(){
 		if (CoinType == 0) {
-			num = GameData.GetRewardCoin() + 50;
+			rewardCoin = GameData.GetRewardCoin() + 50;
 		} else if (CoinType == 1) {
-			num = GameData.GetRewardCoin () + 10;
+			rewardCoin = GameData.GetRewardCoin () + 10;
 		}
-		GameData.SetRewardCoin(num);
+		GameData.SetRewardCoin(rewardCoin);
 		Destroy(gameObject);
 	}
 }

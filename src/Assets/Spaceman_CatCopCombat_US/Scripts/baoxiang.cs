@@ -4,7 +4,7 @@ public class baoxiang : MonoBehaviour {
 	public Animator ani;
 	public GameObject lin;
 	public GameObject parti;
-	private int num;
+	private int rewardCoin;
 
 	// Use this for initialization
 	void Start () {
@@ -29,8 +29,8 @@ public class baoxiang : MonoBehaviour {
 
 	public void jinbi(){
 		CoinAnimation.Instance.GetPlay(0,10,false);
-		num = GameData.GetRewardCoin() + 100;
-		GameData.SetRewardCoin(num);
+		rewardCoin = GameData.GetRewardCoin() + 100;
+		GameData.SetRewardCoin(rewardCoin);
 		GetComponent<bl_MiniMapItem> ().DestroyItem (true);
 	}
 
