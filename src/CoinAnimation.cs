@@ -21,10 +21,10 @@ public class CoinAnimation : MonoBehaviour
 		CoinAnimation.Instance = this;
 	}
 
-	public void GetPlay(int type, int count, bool flag = false, Transform target = null)
+	public void GetPlay(int type, int count, bool toTarget = false, Transform target = null)
 	{
 		GameObject icon = (type == 1) ? this.KeyIcon : this.CoinIcon;
-		Transform to = (flag && target != null) ? target : this.CoinTarget;
+		Transform to = (toTarget && target != null) ? target : this.CoinTarget;
 		if (icon == null || to == null)
 		{
 			return;

@@ -55,9 +55,9 @@ public class CheckpointSystem : MonoBehaviour
 
 	}
 
-	IEnumerator Gap (float index)
+	IEnumerator Gap (float delay)
 	{
-		yield return new WaitForSeconds (index);
+		yield return new WaitForSeconds (delay);
 
 
 		if (!Constants.isEscapeLevel) {

@@ -175,7 +175,7 @@ public	bool revive;
             else
             {
                 hud.UpdateHealthBar(power);
-                GameObject blood = Instantiate(bloodStain, playerMouth.transform.position, playerMouth.transform.rotation) as GameObject;
+                GameObject blood = Instantiate(bloodStain, playerMouth.transform.position, playerMouth.transform.rotation);
             }
 
             if (power <= 0f && !isDead)
@@ -190,14 +190,14 @@ public	bool revive;
 
                     if (random == 4)
                     {
-                        GameObject HP = (GameObject)Instantiate(Resources.Load<GameObject>("prop/Medical"));
+                        GameObject HP = Instantiate(Resources.Load<GameObject>("prop/Medical"));
                         HP.transform.position = new Vector3(transform.position.x, 10.60f, transform.position.z);
                         HP.transform.localEulerAngles = new Vector3(0, 0, 0);
                     }
 
                      if (GetComponent<EnemyAI>().L_Arm.name == "L_Arm_weapon" && Constants.selectedLevel == 4)
                     {
-                        GameObject key = (GameObject)Instantiate(Resources.Load<GameObject>("prop/key"));
+                        GameObject key = Instantiate(Resources.Load<GameObject>("prop/key"));
                         key.name = "key";
                         key.transform.position = new Vector3(transform.position.x,11f, transform.position.z);
                         key.transform.localEulerAngles = new Vector3(0, 90, 90);

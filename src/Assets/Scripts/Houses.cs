@@ -64,7 +64,7 @@ public class Houses : MonoBehaviour
     {
         if (str == "end")
         {
-            zidan = Instantiate(Resources.Load<GameObject>("Enemy/HouseBullet")) as GameObject;
+            zidan = Instantiate(Resources.Load<GameObject>("Enemy/HouseBullet"));
             zidan.transform.position = new Vector3(this.obj.transform.position.x, this.obj.transform.position.y,
                 this.obj.transform.position.z);
             zidan.name = "Houseszidan";
@@ -83,7 +83,7 @@ public class Houses : MonoBehaviour
     public void HousesEvent()
     {
 
-        zidan = Instantiate(Resources.Load<GameObject>("Enemy/HouseBullet")) as GameObject;
+        zidan = Instantiate(Resources.Load<GameObject>("Enemy/HouseBullet"));
         zidan.transform.position = new Vector3(this.transform.position.x, this.transform.position.y,
             this.transform.position.z);
         zidan.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
@@ -92,8 +92,8 @@ public class Houses : MonoBehaviour
      
     private void RotateFollow()
     {
-        Vector3  vectore1 = this.transform.position - Player.transform.position;
-        vectore1.y = 0;
-        this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(vectore1), 0.3f);
+        Vector3  fromPlayer = this.transform.position - Player.transform.position;
+        fromPlayer.y = 0;
+        this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.LookRotation(fromPlayer), 0.3f);
     }
 }

@@ -59,7 +59,7 @@ public class LevelSpawner : MonoBehaviour {
 			{
 			gangcount+=3;
 			
-				GameObject gangster = (GameObject) Instantiate(GangsterJiangcha);
+				GameObject gangster = Instantiate(GangsterJiangcha);
 				gangster.transform.localPosition= new Vector3(Player[Constants.selectedCharacter].transform.localPosition.x+gangcount,Player[Constants.selectedCharacter].transform.localPosition.y,Player[Constants.selectedCharacter].transform.localPosition.z-gangcount);
 				gangster.transform.rotation = gg.transform.rotation;
 				gangster.GetComponent<HealthController> ().power = gg.health;
@@ -90,7 +90,7 @@ public class LevelSpawner : MonoBehaviour {
 
 		foreach(EnemyData e in levelDef.enemies)
 		{
-			GameObject enemy = (GameObject) Instantiate(Enemy);
+			GameObject enemy = Instantiate(Enemy);
 			enemy.transform.position = e.transform.position;
 			enemy.transform.rotation = e.transform.rotation;
 			enemy.GetComponent<HealthController> ().power = e.health;
@@ -103,7 +103,7 @@ public class LevelSpawner : MonoBehaviour {
 		
 		foreach(GangstersData g in levelDef.gangsters)
 		{
-			GameObject gangster = (GameObject) Instantiate(Gangster);
+			GameObject gangster = Instantiate(Gangster);
 			gangster.transform.position = g.transform.position;
 			gangster.transform.rotation = g.transform.rotation;
 			gangster.GetComponent<HealthController> ().power = g.health;
@@ -124,7 +124,7 @@ public class LevelSpawner : MonoBehaviour {
 	{
 		hud.TextBG1.SetActive (false);
 		hud.Scene2Car.SetActive (false);
-		Ambulance = (GameObject) Instantiate (Resources.Load<GameObject>("Level/" + leve));
+		Ambulance = Instantiate (Resources.Load<GameObject>("Level/" + leve));
 		Constants.totalEnemies = levelDef.enemies.Length + levelDef.gangsters.Length+10;
 
 		if (leve == "3") {

@@ -36,7 +36,7 @@ public class HpFollow : MonoBehaviour
 	private void Init()
 	{
 		this.value = this.maxValue;
-		this.imagebar.fillAmount = (float)this.value;
+		this.imagebar.fillAmount = this.value;
 	}
 
 	private void Update()
@@ -54,7 +54,7 @@ public class HpFollow : MonoBehaviour
 			offsetPos = new Vector2(0,120);
 		}
 		Vector3 position = this.target.transform.position;
-		Vector2 vector = RectTransformUtility.WorldToScreenPoint(Camera.main, position);
-		this.rectTrans.position = vector + this.offsetPos;
+		Vector2 screenPoint = RectTransformUtility.WorldToScreenPoint(Camera.main, position);
+		this.rectTrans.position = screenPoint + this.offsetPos;
 	}
 }

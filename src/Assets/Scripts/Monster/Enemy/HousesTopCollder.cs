@@ -58,27 +58,27 @@ public class HousesTopCollder : MonoBehaviour
 		if (this.IsGo)
 		{
 			AnimatorStateInfo currentAnimatorStateInfo = this.anim.GetCurrentAnimatorStateInfo(0);
-			bool flag = currentAnimatorStateInfo.IsName("L");
-			bool flag2 = currentAnimatorStateInfo.IsName("R");
-			bool flag3 = currentAnimatorStateInfo.IsName("idle");
+			bool inLeftState = currentAnimatorStateInfo.IsName("L");
+			bool inRightState = currentAnimatorStateInfo.IsName("R");
+			bool inIdleState = currentAnimatorStateInfo.IsName("idle");
 			this.time += Time.deltaTime;
 			if (this.time > 50f)
 			{
 				this.anim.SetBool("Idle", true);
-				if (flag3 && (double)currentAnimatorStateInfo.normalizedTime > 1.0)
+				if (inIdleState && currentAnimatorStateInfo.normalizedTime > 1f)
 				{
 					this.Sweepattack();
 				}
 			}
 			else
 			{
-				if (flag && (double)currentAnimatorStateInfo.normalizedTime > 1.0)
+				if (inLeftState && currentAnimatorStateInfo.normalizedTime > 1f)
 				{
 					this.effect_right.SetActive(true);
 					this.effect_left.SetActive(false);
 					base.Invoke("Rightattack", 2f);
 				}
-				if (flag2 && (double)currentAnimatorStateInfo.normalizedTime > 1.0)
+				if (inRightState && currentAnimatorStateInfo.normalizedTime > 1f)
 				{
 					this.effect_right.SetActive(false);
 					this.effect_left.SetActive(true);
