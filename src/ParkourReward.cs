@@ -54,9 +54,9 @@ public class ParkourReward : MonoBehaviour
 				else if (base.gameObject.name == "baoxiang2")
 				{
 					Hudscript.quantaoID = 999;
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("Elves/TreatmentElves"));
-					gameObject.transform.position = base.gameObject.transform.position;
-					Hudscript.inst.ElvesList.Add(gameObject);
+					GameObject elves = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("Elves/TreatmentElves"));
+					elves.transform.position = base.gameObject.transform.position;
+					Hudscript.inst.ElvesList.Add(elves);
 					PlayerPrefs.SetInt("TreatmentElves", 1);
 				}
 				else if (base.gameObject.name == "baoxiang3")
@@ -66,9 +66,9 @@ public class ParkourReward : MonoBehaviour
 				else if (base.gameObject.name == "baoxiang4")
 				{
 					Hudscript.quantaoID = 999;
-					GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("Elves/AttackElves"));
-					gameObject2.transform.position = base.gameObject.transform.position;
-					Hudscript.inst.ElvesList.Add(gameObject2);
+					GameObject elves = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("Elves/AttackElves"));
+					elves.transform.position = base.gameObject.transform.position;
+					Hudscript.inst.ElvesList.Add(elves);
 					PlayerPrefs.SetInt("AttackElves", 1);
 				}
 				else if (base.gameObject.name == "baoxiang5")

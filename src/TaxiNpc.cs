@@ -22,7 +22,7 @@ public class TaxiNpc : MonoBehaviour
 		{
 			if (this.AnimatorXiaEnd)
 			{
-				float num = Vector3.Distance(base.transform.position, this.Player.transform.position);
+				float distance = Vector3.Distance(base.transform.position, this.Player.transform.position);
 				if (!this.fanhui)
 				{
 					if (this.TaxiNpcType == 2 || this.TaxiNpcType == 3)
@@ -36,7 +36,7 @@ public class TaxiNpc : MonoBehaviour
 						{
 							base.transform.LookAt(new Vector3(this.Player.transform.position.x + 1f, 11f, this.Player.transform.position.z + 1f));
 						}
-						if (num > 10f)
+						if (distance > 10f)
 						{
 							this.anim.SetBool("xiayou", false);
 							this.anim.SetBool("xiazuo", false);
@@ -59,7 +59,7 @@ public class TaxiNpc : MonoBehaviour
 					else
 					{
 						base.transform.LookAt(new Vector3(this.Player.transform.position.x, 11f, this.Player.transform.position.z + 1f));
-						if (num < 2f)
+						if (distance < 2f)
 						{
 							this.anim.SetBool("run", false);
 							this.anim.SetBool("Attack", true);
@@ -86,8 +86,7 @@ public class TaxiNpc : MonoBehaviour
 				}
 				if (this.TaxiNpcType == 0 || this.TaxiNpcType == 2 || this.TaxiNpcType == 3)
 				{
-					float num2 = Vector3.Distance(base.transform.position, this.wayPoints.transform.position);
-					if (num2 > 30f)
+					if (Vector3.Distance(base.transform.position, this.wayPoints.transform.position) > 30f)
 					{
 						this.fanhui = true;
 						this.wayPoints.gameObject.SetActive(true);

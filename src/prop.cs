@@ -23,16 +23,15 @@ public class prop : MonoBehaviour
 		if (base.gameObject.name == this.Snacks && other.gameObject.tag == "Player")
 		{
 			Hudscript.inst.QuantaoPanel.SetActive(true);
-			foreach (object obj in Hudscript.inst.QuantaoPanelContent.transform)
+			foreach (Transform child in Hudscript.inst.QuantaoPanelContent.transform)
 			{
-				Transform transform = (Transform)obj;
-				if (transform.gameObject.name == "9")
+				if (child.gameObject.name == "9")
 				{
-					transform.gameObject.SetActive(false);
+					child.gameObject.SetActive(false);
 				}
 				else
 				{
-					transform.gameObject.SetActive(true);
+					child.gameObject.SetActive(true);
 				}
 			}
 			Hudscript.quantaoID = 0;
@@ -45,16 +44,15 @@ public class prop : MonoBehaviour
 		if (base.gameObject.name == "snacks_1" && other.gameObject.tag == "Player")
 		{
 			Hudscript.inst.QuantaoPanel.SetActive(true);
-			foreach (object obj2 in Hudscript.inst.QuantaoPanelContent.transform)
+			foreach (Transform child in Hudscript.inst.QuantaoPanelContent.transform)
 			{
-				Transform transform2 = (Transform)obj2;
-				if (transform2.gameObject.name != "9")
+				if (child.gameObject.name != "9")
 				{
-					transform2.gameObject.SetActive(false);
+					child.gameObject.SetActive(false);
 				}
 				else
 				{
-					transform2.gameObject.SetActive(true);
+					child.gameObject.SetActive(true);
 				}
 			}
 			Hudscript.quantaoID = 0;

@@ -78,6 +78,6 @@ public class CarTaxi : MonoBehaviour {
 		TrueEnemy.transform.position = new Vector3 (transform.position.x, 10.6f, transform.position.z);
 		TrueEnemy.transform.localEulerAngles = new Vector3(0,0,0);
 		gameObject.SetActive (false);
-		GameObject car = Instantiate(gameObject.GetComponent<NavMeshMovementTraffic>().DestructionPrefab, gameObject.transform.position, gameObject.transform.rotation) as GameObject;
+		GameObject car = Instantiate(gameObject.GetComponent<NavMeshMovementTraffic>().DestructionPrefab, gameObject.transform.position, gameObject.transform.rotation);
 	}
 }
